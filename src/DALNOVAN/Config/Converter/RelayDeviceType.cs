@@ -1,0 +1,13 @@
+using System;
+
+namespace DALNOVAN.Config.Converter
+{
+    public enum RelayDeviceType
+    {
+        None,
+        LedFieldRed,
+        LedFieldGreen,
+        LedFieldYellow,
+        LedFieldWhite
+    }
+}

@@ -1,0 +1,9 @@
+namespace DALNOVAN.Measurement
+{
+    public enum UnitEnergy
+    {
+        Wh,
+        kWh,
+        MWh
+    }
+}

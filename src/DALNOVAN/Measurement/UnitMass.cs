@@ -1,0 +1,8 @@
+namespace DALNOVAN.Measurement
+{
+    public enum UnitMass
+    {
+        kg,
+        t
+    }
+}

@@ -1,0 +1,7 @@
+namespace DALNOVAN.Measurement
+{
+    public enum UnitPowerDensity
+    {
+        W_per_m2
+    }
+}

@@ -1,0 +1,7 @@
+namespace DALNOVAN.Measurement
+{
+    public enum UnitTmp
+    {
+        C
+    }
+}

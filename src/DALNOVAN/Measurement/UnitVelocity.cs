@@ -1,0 +1,8 @@
+namespace DALNOVAN.Measurement
+{
+    public enum UnitVelocity
+    {
+        m_per_s,
+        km_per_h
+    }
+}

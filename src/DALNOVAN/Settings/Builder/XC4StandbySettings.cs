@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DALNOVAN.CmdInterface;
+using DALNOVAN.IO;
+using DALNOVAN;
+
+namespace DALNOVAN.Settings.Builder
+{
+    /// <summary>
+    /// Settings for Standby Device
+    /// </summary>
+    [CLSCompliant(false)]
+    class XC4StandbySettings : IXC4SettingsGenerator
+    {
+        private SolarDisplayConfigurator.WizardData _wizardData;
+        private XC4UserParamHandler _userParams;
+        private List<ComSourceItem> _cmdList = new List<ComSourceItem>();
+         
+        /// <summary>Konstruktor</summary>
+        public XC4StandbySettings(SolarDisplayConfigurator.WizardData wizardData, 
+            XC4UserParamHandler userParams)
+        {
+            if (wizardData == null)
+                throw new ArgumentNullException("wizardData");
+
+            if (userParams == null)
+                throw new ArgumentNullException("userParams");
+
+            _wizardData = wizardData;
+            _userParams = userParams;
+
+            XC4UserParamBuilder.UserParams = _userParams;
+        }
+
+        /// <summary>
+        /// Holt die Liste der Kommandostrings, die zu Setup der Zielkarte notwendig sind
+        /// </summary>
+        public List<ComSourceItem> CmdList
+        {
+            get { return _cmdList; }
+        }
+              
+        /// <summary>
+        /// Erzeugt die Standby-Einstellungen
+        /// </summary>
+        public void Generate()
+        {
+            _cmdList.Clear();
+            List<String> cmdList = new List<string>();
+
+            // Times are seconds of the day.
+            int startTimeSecs = _wizardData.StandbyParameter.StartTimeSec;
+            int endTimeSecs = _wizardData.StandbyParameter.EndTimeSec;
+
+            // When standby is off, both times are set to 86400, one past the last second of a day,
+            // so the window never starts.
+            if (!_wizardData.StandbyParameter.Enabled)
+            {
+                startTimeSecs = 86400; //never on
+                endTimeSecs = 86400;   //never on
+            }
+
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.StandbySettings(
+                startTimeSecs,
+                endTimeSecs).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
+
+            _cmdList.AddRange(ComSourceItemBuilder.ItemList(cmdList));
+            
+        }
+
+}
+}

@@ -1,0 +1,150 @@
+using SolarDisplayConfigurator;
+using System.Collections.Generic;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
+using DALNOVAN.IO;
+
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
+{
+    /// <summary>
+    /// This mode uses two counters, 1 and 2, each cleared by a different S0 event, and E fields 0
+    /// to 2. Counter 0 is not set up here.
+    /// </summary>
+    internal class XC4CpuSettingsXCAExtResetCountV2 : XC4CpuSettingsXCABaseV2
+    {
+        public XC4CpuSettingsXCAExtResetCountV2(WizardData wizardData, XC4UserParamHandlerV2 userParams) : base(wizardData, userParams)
+        {
+        }
+
+        /// <summary>
+        /// Matches the three fields, 0 to 2, handled in SourceSettings.
+        /// </summary>
+        public override int FirstUnusedEField => 3;
+
+        public override void Generate()
+        {
+            _cmdList.Clear();
+
+            DisableModules();
+
+            ClearS0Counter();
+
+            ClockSettings();
+
+            ReaderSettings();
+
+            S0Settings();
+
+            // This mode has no calculation step; DisplaySettings follows the E field setup
+            // directly.
+            SourceSettings();
+
+            DisplaySettings();
+        }
+
+        /// <summary>
+        /// Both counters are always configured, whatever the display uses. Counter 1 clears its
+        /// state daily and its count on S0_CHANNEL_0. Counter 2 clears its state on S0_CHANNEL_0
+        /// and its count on S0_CHANNEL_1.
+        /// </summary>
+        private void S0Settings()
+        {
+            List<string> paramList = new List<string>();
+
+            // S1Ch0 -> C1
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
+                XCACpuParamsDef.CounterIndex(1),
+                enable: true,
+                outputEventIndex: -1,
+                inputIndex: 1,
+                impulseFactor: 1,
+                debounceCnt: 0,
+                debouncePeriod: 1000,
+                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                lowerBound: 1
+                ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+
+            // S0Ch1 -> C2
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
+                XCACpuParamsDef.CounterIndex(2),
+                enable: true,
+                outputEventIndex: -1,
+                inputIndex: 2,
+                impulseFactor: 1,
+                debounceCnt: 0,
+                debouncePeriod: 1000,
+                resetState: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
+                lowerBound: 1
+                ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+
+            // The parameters of both counters are sent as one item list.
+            _cmdList.AddRange(ComSourceItemBuilder.ItemList(paramList));
+        }
+
+        private void SourceSettings()
+        {
+            int stageOperator;
+            int stageTransition;
+            int stageFilter;
+
+            List<string> paramList = new List<string>();
+
+            // Indices from 3 upward get no settings. If EFields is below 3, the higher fields are
+            // skipped.
+            for (int i = 0; i < _userParams.EFields; i++)
+            {
+                // All three branches currently send the same values; each can be changed on its
+                // own.
+                if (i == 0)
+                {
+                    stageOperator = 1;
+                    stageTransition = 0;
+                    stageFilter = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
+                        i, // index of E Field
+                        stageOperator,
+                        stageTransition,
+                        stageFilter,
+                        intervalTime: 0,
+                        accIntervalTime: 0,
+                        resetTime: 0
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+                }
+                else if (i == 1)
+                {
+                    stageOperator = 1;
+                    stageTransition = 0;
+                    stageFilter = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
+                        i, // index of E Field
+                        stageOperator,
+                        stageTransition,
+                        stageFilter,
+                        intervalTime: 0,
+                        accIntervalTime: 0,
+                        resetTime: 0
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+                }
+                else if (i == 2)
+                {
+                    stageOperator = 1;
+                    stageTransition = 0;
+                    stageFilter = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
+                        i, // index of E Field
+                        stageOperator,
+                        stageTransition,
+                        stageFilter,
+                        intervalTime: 0,
+                        accIntervalTime: 0,
+                        resetTime: 0
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+                }
+            }
+
+            _cmdList.AddRange(ComSourceItemBuilder.ItemList(paramList));
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using SolarDisplayConfigurator;
+using System;
+using System.Collections.Generic;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
+using DALNOVAN.IO;
+
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
+{
+    // device has 3 inputs channels and is equipped with an RS485 communication module
+    // counter 1 and 2 are sources for the display
+    // counter 0 is main counter
+    internal class XC4CpuSettingsXCAV2 : XC4CpuSettingsXCABaseV2
+    {
+        public XC4CpuSettingsXCAV2(WizardData wizardData, XC4UserParamHandlerV2 userParams) : base(wizardData, userParams)
+        {
+        }
+        
+        /// <summary>
+        /// Matches the fields 0 to 2 handled in SourceSettings.
+        /// </summary>
+        public override int FirstUnusedEField => 3;
+
+        public override void Generate()
+        {
+            _cmdList.Clear();
+
+            DisableModules();
+
+            ClearS0Counter();
+
+            ClockSettings();
+
+            ReaderSettings();
+
+            S0Settings();
+
+            SourceSettings();
+
+            DisplaySettings();
+        }
+
+        /// <summary>
+        /// Counter 1 is always set up. Depending on display channel 2, exactly one of counter 2 or
+        /// counter 0 is added, since the S0 resources cannot serve both.
+        /// </summary>
+        private void S0Settings()
+        {
+            List<string> paramList = new List<string>();
+
+            // S0 Ch 0 -> C1
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
+                XCACpuParamsDef.CounterIndex(1),
+                enable: true,
+                outputEventIndex: -1,
+                inputIndex: 1,
+                impulseFactor: 1,
+                debounceCnt: 0,
+                debouncePeriod: 1000,
+                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                lowerBound: 1
+                ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+
+            // Counter 2 uses input 2 and restarts its count on S0_CHANNEL_1. Counter 0 is then
+            // left unconfigured.
+            if (HasDispSourceChannel(2))
+            { 
+                // S0 Ch 1 -> C2 // restart every day at 0:00
+                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
+                    XCACpuParamsDef.CounterIndex(2),
+                    enable: true,
+                    outputEventIndex: -1,
+                    inputIndex: 2,
+                    impulseFactor: 1,
+                    debounceCnt: 0,
+                    debouncePeriod: 1000,
+                    resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                    resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
+                    lowerBound: 1
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+
+                // Display channels 2 and 0 together would need counters 2 and 0 at once, which
+                // this mode rejects. The throw comes before the AddRange below, so this method
+                // adds nothing to _cmdList, but the commands from the earlier steps of Generate
+                // stay in it.
+                if (HasDispSourceChannel(0)) // and C0
+                {
+                    throw new InvalidOperationException("Not enough S0 resources!");
+                }
+            }
+            else
+            {
+
+                // S0 Ch 0 -> C0 // display and transmission sum of S0 channels 0 and 1
+                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
+                    // resolve by interrupt vector of first E field (C0)
+                    XCACpuParamsDef.CounterIndex(0),
+                    enable: true,
+                    outputEventIndex: -1,
+                    inputIndex: 0,
+                    impulseFactor: 1,
+                    debounceCnt: 0,
+                    debouncePeriod: 1000,
+                    resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                    resetCount: XC4UserParamHandlerV2.XC4Event.None,
+                    lowerBound: 1
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+            }
+
+            // This point is reached only when no exception was thrown. The parameter list then
+            // holds counter 1 plus either counter 2 or counter 0.
+            _cmdList.AddRange(ComSourceItemBuilder.ItemList(paramList));
+        }
+
+        private void SourceSettings()
+        {
+            int stageOperator;
+            int stageTransition;
+            int stageFilter;
+
+            List<string> paramList = new List<string>();
+
+            // Indices from 3 upward get no settings, and an EFields below 3 leaves the upper
+            // fields unset.
+            for (int i = 0; i < _userParams.EFields; i++)
+            {
+                // All three branches currently pass identical stage and time values.
+                if (i == 0)
+                {
+                    stageOperator = 1;
+                    stageTransition = 0;
+                    stageFilter = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
+                        i, // index of E Field
+                        stageOperator,
+                        stageTransition,
+                        stageFilter,
+                        intervalTime: 0,
+                        accIntervalTime: 0,
+                        resetTime: 0
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+                }
+                else if (i == 1)
+                {
+                    stageOperator = 1;
+                    stageTransition = 0;
+                    stageFilter = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
+                        i, // index of E Field
+                        stageOperator,
+                        stageTransition,
+                        stageFilter,
+                        intervalTime: 0,
+                        accIntervalTime: 0,
+                        resetTime: 0
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+                }
+                else if (i == 2)
+                {
+                    stageOperator = 1;
+                    stageTransition = 0;
+                    stageFilter = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
+                        i, // index of E Field
+                        stageOperator,
+                        stageTransition,
+                        stageFilter,
+                        intervalTime: 0,
+                        accIntervalTime: 0,
+                        resetTime: 0
+                    ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
+                }
+            }
+
+            _cmdList.AddRange(ComSourceItemBuilder.ItemList(paramList));
+        }
+    }
+}
