@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using DALNOVAN.Utility;
 using SolarDisplayConfigurator;
+using DALNOVAN.Config.Converter;
 
 namespace SafetyDisplayConfigurator {
     /// <summary>

@@ -35,7 +35,7 @@ namespace SafetyDisplayConfigurator
                 throw new ArgumentNullException("WizardData.DisplayData");
 
             SolarDisplayConfigurator.XCADisplayType displayType = WizardData.DisplayType;
-            DALNOVAN.AppData.DisplayData displayData = WizardData.DisplayData;
+            global::DALNOVAN.AppData.DisplayData displayData = WizardData.DisplayData;
 
             // The calculated DALNOVAN data as a string value
             List<XC4Parameter> xc4UserParameter = new List<XC4Parameter>();

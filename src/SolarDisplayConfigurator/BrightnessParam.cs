@@ -1,7 +1,7 @@
 using System;
 using SolarDisplayConfigurator;
 
-namespace SolarDisplayConfigurator
+namespace DALNOVAN.Config.Converter
 {
     public class BrightnessParam
     {
@@ -10,7 +10,7 @@ namespace SolarDisplayConfigurator
         public int MaxBrightness { get; set; }
         public int MinBrightness { get; set; }
 
-        public DALNOVAN.CmdInterface.BrightnessAutoMode? ReadedAutoBrightness { get; set; }
+        public DALNOVAN.CmdInterface.CPU.BrightnessAutoMode? ReadedAutoBrightness { get; set; }
 
         /// <summary>
         /// Maps 0 to 100 percent onto 0 to 255, scaled by a correction factor capped at 1.

@@ -4,7 +4,7 @@ namespace SolarDisplayConfigurator
 {
     public enum ComMode
     {
-        Cpu, Eth
+        Cpu, Eth, None
     }
 
     public enum XCAConfigModeType
@@ -12,6 +12,7 @@ namespace SolarDisplayConfigurator
         Configuration,
         Brightness,
         Value,
+        Archive,
         None
     }
 

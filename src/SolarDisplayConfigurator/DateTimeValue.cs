@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace SolarDisplayConfigurator
+namespace DALNOVAN.Config.Converter
 {
     /// <summary>
     /// This value will be displayed on the display device for time, and date

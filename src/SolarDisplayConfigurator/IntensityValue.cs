@@ -1,4 +1,4 @@
-namespace SolarDisplayConfigurator
+namespace DALNOVAN.Config.Converter
 {
     /// <summary>
     /// This value will be displayed on the display device for displaying brightness

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelmeto.SXTools;
 
-namespace SolarDisplayConfigurator
+namespace DALNOVAN.Config.Converter
 {
-    public enum RelayDeviceType { None, LedFieldRed, LedFieldGreen, LedFieldYellow, LedFieldWhite };
 
     public class RelayDevice : SysNumDispConfig
     {

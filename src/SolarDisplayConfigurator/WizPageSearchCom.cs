@@ -5,7 +5,6 @@ using System.IO.Ports;
 using SolarDisplayConfiguratorBase;
 using SafetyDisplayConfigurator;
 using SafetyDisplayConfigurator.Communication;
-using DALNOVAN.Tools;
 using DALNOVAN.Evaluation;
 using DALNOVAN.CmdInterface;
 using DALNOVAN.IO;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using DALNOVAN.IO.Evaluation;
+using DALNOVAN.Evaluation;
 
 namespace SolarDisplayConfigurator {
     /// <summary>

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace DALNOVAN.CmdInterface
 {
-	public abstract class XC4ParamHandler
+	public abstract class XC4ParamHandler : DALNOVAN.DeviceCmdInterface.SolarDisplayFunctionLibrary
 	{
 
     protected readonly string NAMESPACE_DELIMITER;
@@ -287,7 +287,7 @@ namespace DALNOVAN.CmdInterface
     /// </summary>
     /// <param name="naming">Ebenennamen (kann leere Strings "" enthalten)</param>
     /// <returns>Header</returns>
-    protected String ToNameSpace(String[] naming)
+    protected String ToNameSpace(params String[] naming)
     {
       if (naming == null)
       {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 
-using DALNOVAN.Basic;
 
 namespace DALNOVAN.IO
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
-using DALNOVAN.Basic;
 using DALNOVAN.CmdInterface.CPU;
 using DALNOVAN.Evaluation;
 

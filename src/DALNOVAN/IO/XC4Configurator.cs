@@ -6,7 +6,6 @@ using DALNOVAN.Evaluation;
 
 namespace DALNOVAN.IO
 {
-    public delegate void XC4ConfigFinishedEventHandler(object sender, EventArgs e);
 
     public class XC4Configurator : IDisposable
     {
@@ -429,7 +428,7 @@ namespace DALNOVAN.IO
             // Advanced by the full command count even if the module stopped early, so the next
             // phase's CurSequ starts after the whole CPU sequence.
             this._sequOffset = this._sequOffset + this._cpuConfigurator.SequCount;
-            XC4ConfigResult cpuResult = (this._cpuConfigurator.ConfigSuccess) ? XC4ConfigResult.Success : XC4ConfigResult.Failed;
+            XC4ConfigResult cpuResult = (this._cpuConfigurator.ConfigSuccess) ? XC4ConfigResult.Success : XC4ConfigResult.ConfigFailed;
             this.SetConfigResult(cpuResult);
             this.DoConfig();
         }
@@ -438,7 +437,7 @@ namespace DALNOVAN.IO
         {
             this._ethConfigurator.ConfigFinished -= new XC4ConfigFinishedEventHandler(this._ethConfigurator_ConfigFinished);
             this._sequOffset = this._sequOffset + this._ethConfigurator.SequCount;
-            XC4ConfigResult ethResult = (this._ethConfigurator.ConfigSuccess) ? XC4ConfigResult.Success : XC4ConfigResult.Failed;
+            XC4ConfigResult ethResult = (this._ethConfigurator.ConfigSuccess) ? XC4ConfigResult.Success : XC4ConfigResult.ConfigFailed;
             this.SetConfigResult(ethResult);
             this.DoConfig();
         }

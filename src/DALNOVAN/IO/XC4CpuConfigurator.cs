@@ -202,14 +202,14 @@ namespace DALNOVAN.IO
         }
 
         /// <summary>
-        /// Cold saves and terminates with a restart command but stays in monitor mode; Volatile
+        /// Permanent saves and terminates with a restart command but stays in monitor mode; Volatile
         /// neither saves nor terminates and leaves monitor mode instead.
         /// </summary>
         private void SetConfigMode(XC4ConfigMode mode)
         {
             switch (mode)
             {
-                case XC4ConfigMode.Cold:
+                case XC4ConfigMode.Permanent:
                     _terminate = true;
                     _save = true;
                     _monitorOff = false;
@@ -391,7 +391,7 @@ namespace DALNOVAN.IO
 
         private void _comChannel_Eot(object sender, ComChannelEotResultEventArgs e)
         {
-            if (e.Result != ComChannelEotResult.Success)
+            if (e.Result != ComEotResult.Success)
             {
                 AddError(XC4ConfigErrCode.DeviceNotAvailable
                         , "ComChannel transmission finished."
@@ -433,7 +433,7 @@ namespace DALNOVAN.IO
 
         private void _comChannel_ReportError(object sender, ComChannelErrorEventArgs e)
         {
-            if (e.Error == ComChannelErrorType.Comm)
+            if (e.Error == ComError.RxTimeOut)
             {
                 if (_configState == ConfigState.MonitorOn)
                 {

@@ -182,13 +182,13 @@ namespace DALNOVAN.IO
         }
 
         /// <summary>
-        /// Cold saves and then restarts; Volatile applies the commands only.
+        /// Permanent saves and then restarts; Volatile applies the commands only.
         /// </summary>
         private void SetConfigMode(XC4ConfigMode mode)
         {
             switch (mode)
             {
-                case XC4ConfigMode.Cold:
+                case XC4ConfigMode.Permanent:
                     _save = true;
                     _terminate = true;
                     break;
@@ -321,7 +321,7 @@ namespace DALNOVAN.IO
 
         private void _comChannel_Eot(object sender, ComChannelEotResultEventArgs e)
         {
-            if (e.Result != ComChannelEotResult.Success)
+            if (e.Result != ComEotResult.Success)
             {
                 AddError(XC4ConfigErrCode.DeviceNotAvailable
                         , "ComChannel transmission finished."
@@ -362,7 +362,7 @@ namespace DALNOVAN.IO
 
         private void _comChannel_ReportError(object sender, ComChannelErrorEventArgs e)
         {
-            if (e.Error == ComChannelErrorType.Comm)
+            if (e.Error == ComError.RxTimeOut)
             {
                 if (_configState == ConfigState.Config)
                 {

@@ -1,7 +1,6 @@
 using System;
 
 using DALNOVAN.Calc;
-using DALNOVAN.Utility;
 
 namespace DALNOVAN.Measurement
     {

@@ -1,7 +1,5 @@
 using System;
 using System.Resources;
-using DALNOVAN.Tools;
-using DALNOVAN.Utility;
 
 namespace DALNOVAN.Measurement
     {

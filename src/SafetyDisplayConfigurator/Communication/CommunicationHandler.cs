@@ -1,5 +1,3 @@
-using lanManager;
-using SafetyDisplayConfigurator.Communication.DALNOVAN;
 using SolarDisplayConfigurator;
 using System;
 using System.Collections.Generic;

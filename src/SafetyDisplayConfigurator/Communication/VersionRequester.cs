@@ -1,5 +1,4 @@
 using System;
-using DALNOVAN.Config.Parameter;
 using DALNOVAN.Config;
 using DALNOVAN.CmdInterface;
 using SafetyDisplayConfigurator.Communication.Handler;

@@ -337,11 +337,11 @@ namespace DALNOVAN.Config.Builder
             xpars.Add(param);
 
             param = UserParams.GetS0CounterParam(XC4UserParamHandlerV2.S0CounterParams.EvPause, index);
-            param.Value = ((int)XC4UserParamHandlerV2.XC4Event.IGNORE).ToString();
+            param.Value = ((int)XC4UserParamHandlerV2.XC4Event.None).ToString();
             xpars.Add(param);
 
             param = UserParams.GetS0CounterParam(XC4UserParamHandlerV2.S0CounterParams.EvStart, index);
-            param.Value = ((int)XC4UserParamHandlerV2.XC4Event.IGNORE).ToString();
+            param.Value = ((int)XC4UserParamHandlerV2.XC4Event.None).ToString();
             xpars.Add(param);
 
             // Only when a counter counts pulses from S0 channel 0 or 1 is that channel's pulse

@@ -1,17 +1,18 @@
-using SafetyDisplayConfigurator;
+using DALNOVAN.AppData;
+using SafetyDisplayConfigurator.Properties;
 
 namespace DALNOVAN.IO.AppData
 {
     /// <summary>
-    /// Takes its preset parameter text from XCAOptionHandler.
+    /// Takes its preset parameter text from the program's resources.
     /// </summary>
     class VirtualXCAParams : VirtualDisplayParams
     {
         public VirtualXCAParams()
         {
-            this.VirtualCpuUserParams = XCAOptionHandler.VirtualCpuUserParams;
-            this.VirtualCpuAdminParams = XCAOptionHandler.VirtualCpuAdminParams;
-            this.VirtualEthUserParams = XCAOptionHandler.VirtualEthUserParams;
+            this.VirtualCpuUserParams = Resources.VirtualDispXCA_User;
+            this.VirtualCpuAdminParams = Resources.VirtualDispXCA_Sys;
+            this.VirtualEthUserParams = Resources.VirtualDispDALNOVAN_Eth;
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace DALNOVAN.IO.Evaluation
+namespace DALNOVAN.Config.ExtConfig
 {
     /// <summary>
     /// Carries the reason a settings file was rejected.

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALNOVAN.IO.Evaluation
+namespace DALNOVAN.Evaluation
 {
     /// <summary>
     /// Compares dotted numeric versions part by part.

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALNOVAN.IO.Evaluation
+namespace DALNOVAN.Evaluation
 {
     /// <summary>
     /// Parses CPU version text in the form "DALNOVAN &lt;version words&gt; &lt;Mon&gt; &lt;day&gt;

@@ -2,7 +2,7 @@ using System;
 using System.Resources;
 using System.Text;
 
-namespace DALNOVAN.XCA.DisplayVariables
+namespace SafetyDisplayConfigurator.XCAType
 {
     /// <summary>
     /// Localized text of XCAVariableType

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALNOVAN.XCA.DisplayVariables
+namespace SafetyDisplayConfigurator.XCAType
 {
     /// <summary>
     /// A variable as displayed on and connected to a connected XCA display

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALNOVAN.XCA.DisplayVariables
+namespace SafetyDisplayConfigurator.XCAType
 {
     /// <summary>
     /// Base class for different kind of variables: static variable, computed variable (trend, temperature conversion), TFT-variable

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DALNOVAN.CmdInterface;
 using DALNOVAN.CmdInterface.ETH;
 using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;

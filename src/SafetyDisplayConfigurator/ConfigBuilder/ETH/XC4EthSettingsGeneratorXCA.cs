@@ -68,7 +68,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.ETH
 
         private void InitDisplaySettings()
         {
-            if (_wizardData.ConfigMode == ETHConfigReadWriteModes.WriteAll)
+            if (_wizardData.ConfigMode == XCAConfigModeType.Configuration)
             {                
                 XC4EthNetSettings netSettings =
                         new XC4EthNetSettings(_wizardData, _ethModuleParams);

@@ -71,7 +71,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
 
                 if (xcaDispVar.Source == -1)
                 {
-                    List<DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i, values.Get(i));
+                    List<global::DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i, values.Get(i));
                     aFieldParamList.AddRange(fixValueParamList);
                 }
                 else if (xcaDispVar.Source == 0)
@@ -86,7 +86,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
                     aFieldParamList.AddRange(variableValueParamList);
 
                     //  atsファイルへの反映（CPU側のオフセット）値
-                    DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup( 0 , countNumber, atsFileContent);
+                    global::DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup( 0 , countNumber, atsFileContent);
                 }
                 else if (xcaDispVar.Source == 3 )
                 {

@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using DALNOVAN.CmdInterface;
 using DALNOVAN.CmdInterface.ETH;
-using DALNOVAN.CmdInterface.Safety;
-using DALNOVAN.Communication;
 using DALNOVAN.Config.Builder;
 using SafetyDisplayConfigurator.ConfigBuilder;
 using SafetyDisplayConfigurator.ConfigBuilder.CPU;
 using SafetyDisplayConfigurator.ConfigBuilder.ETH;
-using SafetyDisplayConfigurator.ConfigBuilder.Safety;
-using SafetyDisplayConfigurator.Message;
 using SolarDisplayConfigurator;
 using DALNOVAN.AppData;
-using SafetyDisplayConfigurator.XCA;
 using DALNOVAN.CmdInterface.CPU;
 
 namespace SafetyDisplayConfigurator.XCAType.V1

@@ -74,7 +74,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
                 }
                 if (xcaDispVar.Source == -1)
                 {
-                    List<DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i,  values.Get(i));
+                    List<global::DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i,  values.Get(i));
                     aFieldParamList.AddRange(fixValueParamList);
                 }
                 else if(xcaDispVar.Source == 0)
@@ -89,7 +89,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
                     aFieldParamList.AddRange(variableValueParamList);
 
                     //  atsファイルへの反映（CPU側のオフセット）値
-                    DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup(
+                    global::DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup(
                         XCACpuParamsDef.CounterIndex(xcaDispVar.Source) , countNumber, atsFileContent);
                 }
             }

@@ -238,7 +238,7 @@ namespace SafetyDisplayConfigurator.XCAType.V2
                     param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.NoDataTxt, line);
                     param.Value = XC4UserParamValues.EncodeStringEx("");
                     paramList.Add(param);
-                    int dotpos = DALNOVAN.Calc.GeneralCalculator.XC4DotPos(dotdigits);
+                    int dotpos = global::DALNOVAN.Calc.GeneralCalculator.XC4DotPos(dotdigits);
                     List<XC4Parameter> aFieldParams = XC4UserParamBuilderV2.DFieldSettings(
                         line, 1, 0, 0, dotpos, minDigits, dispVar.Source, DateToInt(data).ToString()
                         );
@@ -252,7 +252,7 @@ namespace SafetyDisplayConfigurator.XCAType.V2
                     String dataTxt = (dispVar.VarType == XCAVariableType.None) ? "" : data;                    
                     param.Value = XC4UserParamValues.EncodeStringEx(dataTxt);
                     paramList.Add(param);
-                    int dotpos = DALNOVAN.Calc.GeneralCalculator.XC4DotPos(dotdigits);
+                    int dotpos = global::DALNOVAN.Calc.GeneralCalculator.XC4DotPos(dotdigits);
                     List<XC4Parameter> aFieldParams = XC4UserParamBuilderV2.DFieldSettings(
                         line, 1, 0, 0, dotpos, minDigits, dispVar.Source, "0x80000000"
                         );

@@ -79,7 +79,7 @@ namespace SafetyDisplayConfigurator.XCAType.V2
 
                 if (xcaDispVar.Source == -1)
                 {
-                    List<DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i, values.Get(i));
+                    List<global::DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i, values.Get(i));
                     aFieldParamList.AddRange(fixValueParamList);
                 }
                 else if (xcaDispVar.Source == 2)
@@ -90,10 +90,10 @@ namespace SafetyDisplayConfigurator.XCAType.V2
                     aFieldParamList.AddRange(variableValueParamList);
 
                     // atsファイルへの反映（カウンタカード側のオフセット）値
-                    DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup(0, countNumber, atsFileContent);
+                    global::DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup(0, countNumber, atsFileContent);
 
                     // atsファイルへの反映（CPU側のオフセット）値
-                    DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup(1, 0, atsFileContent);
+                    global::DALNOVAN.Config.Builder.XC4UserParamBuilder.SetS0Setup(1, 0, atsFileContent);
                 }
                 else
                 {

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DALNOVAN.Config.Predef;
 using DALNOVAN.AppData;
 using DALNOVAN.CmdInterface;
 using DALNOVAN.CmdInterface.CPU;
 using DALNOVAN.Exceptions;
 using DALNOVAN.Config.Builder;
-using DALNOVAN.Config.Misc;
-using DALNOVAN.Config.Microcode;
 
 namespace DALNOVAN.Config.Converter.V1
 {

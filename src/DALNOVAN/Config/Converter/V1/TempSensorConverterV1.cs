@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DALNOVAN.Config.Predef;
 using DALNOVAN.Calc;
 using DALNOVAN.CmdInterface;
 using DALNOVAN.CmdInterface.CPU;

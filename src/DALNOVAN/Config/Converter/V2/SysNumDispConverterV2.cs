@@ -12,7 +12,7 @@ namespace DALNOVAN.Config.Converter.V2
     /// UserParams and AdminParams setters must be set before use, because each method reads its
     /// fields without checking them.
     /// </summary>
-    internal abstract class SysNumDispConverterV2
+    internal abstract class SysNumDispConverterV2 : IXC4Converter
     {
         #region --- Fields --------------------------------------------------------
         protected WizardData _wizardData;

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALNOVAN.Settings.Builder
+namespace DALNOVAN.Config.Builder
 {
     /// <summary>
     /// Channel and parameter definitions of the XCA CPU

@@ -1,4 +1,4 @@
-namespace DALNOVAN.Settings.Builder
+namespace DALNOVAN.Config.Builder
 {
     /// <summary>
     /// Record mode constants. Several share 0 because each group is used in a separate setting.
