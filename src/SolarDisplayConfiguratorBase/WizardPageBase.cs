@@ -28,7 +28,7 @@ namespace SolarDisplayConfiguratorBase
 
         private static Image _logo;
 
-        private static Form _aboutDlg;
+        private static AboutDialog _aboutDlg;
         protected static ResourceManager _rmMessage;
 
         private WizardPageBase _nextPage;
@@ -108,8 +108,9 @@ namespace SolarDisplayConfiguratorBase
 
         public static string HelpFile { get; set; }
 
-        public static Form AboutDialog
+        public static AboutDialog AboutDialog
         {
+            get => _aboutDlg;
             set => _aboutDlg = value;
         }
 

@@ -53,14 +53,8 @@ namespace DALNOVAN.Evaluation
             // delete everything what comes after the minor number including blanks. E.g. 1.5.3 Dev Test -> 1.5.3
             splittedVersion[splittedVersion.Length - 1] = splittedVersion[splittedVersion.Length - 1].Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)[0];
 
-            // version and minimum version do not have the same length
-            if (splittedVersion.Length != splittedMinVersion.Length)
-            {
-                return -1;
-            }
-
-            // comparing version with minimum version
-            int max = splittedMinVersion.Length;
+            // comparing version with minimum version, part by part over the parts both have
+            int max = Math.Min(splittedMinVersion.Length, splittedVersion.Length);
             for (int i = 0; i < max; i++)
             {
                 int actualVersionPart;
