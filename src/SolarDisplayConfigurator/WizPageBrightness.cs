@@ -19,7 +19,6 @@ namespace SolarDisplayConfigurator
 		/// use -1 as the external correction.
 		/// </summary>
 		private double _extCorrection = -1;
-		private double _intCorrection = SafetyDisplayConfigurator.Properties.Settings.Default.brightnessCorrection;
         private IContainer components;
         private Button vistaButtonTestMaxBrightness;
         private Button vistaButtonTestMinBrightness;
@@ -107,14 +106,14 @@ namespace SolarDisplayConfigurator
 			bool isAutoBrightness = checkBoxBrightnessCtrl.Checked;
 			// All three values are converted and stored whatever the mode, so switching modes
 			// later keeps both the fixed value and the range.
-			int defBrightness = DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownBrightness.Value, this._extCorrection, this._intCorrection);
-			int minBrightness = DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMinBrightness.Value, this._extCorrection, this._intCorrection);
-			int maxBrightness = DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMaxBrightness.Value, this._extCorrection, this._intCorrection);
+			int defBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownBrightness.Value, this._extCorrection);
+			int minBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMinBrightness.Value, this._extCorrection);
+			int maxBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMaxBrightness.Value, this._extCorrection);
 
             // Created on first use, then only its fields are overwritten.
             if (this._wizardData.BrightnessParameter == null)
 			{
-				this._wizardData.BrightnessParameter = new DALNOVAN.Config.Converter.BrightnessParam();
+				this._wizardData.BrightnessParameter = new global::DALNOVAN.Config.Converter.BrightnessParam();
 			}
 
             this._wizardData.BrightnessParameter.AutoBrightness = isAutoBrightness;
@@ -166,9 +165,9 @@ namespace SolarDisplayConfigurator
             // state follows the loaded mode at once.
             checkBoxBrightnessCtrl.Checked = this._wizardData.BrightnessParameter.AutoBrightness;
 
-			numericUpDownBrightness.Value = DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.DefBrightness, this._extCorrection, this._intCorrection);
-			numericUpDownMinBrightness.Value = DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MinBrightness, this._extCorrection, this._intCorrection);
-			numericUpDownMaxBrightness.Value = DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MaxBrightness, this._extCorrection, this._intCorrection);
+			numericUpDownBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.DefBrightness, this._extCorrection);
+			numericUpDownMinBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MinBrightness, this._extCorrection);
+			numericUpDownMaxBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MaxBrightness, this._extCorrection);
         }
 
         private void checkBoxBrightnessCtrl_CheckedChanged(object sender, EventArgs e)
@@ -181,19 +180,19 @@ namespace SolarDisplayConfigurator
             int percBrightness = (int)numericUpDownBrightness.Value;
             // The percentage is converted with the same corrections used when saving, so the test
             // shows the value that will be stored.
-            this.DoBrightnessTest(DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection, this._intCorrection));
+            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection));
         }
 
         private void vistaButtonTestMinBrightness_Click(object sender, EventArgs e)
         {
             int percBrightness = (int)numericUpDownMinBrightness.Value;
-            this.DoBrightnessTest(DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection, this._intCorrection));
+            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection));
         }
 
         private void vistaButtonTestMaxBrightness_Click(object sender, EventArgs e)
         {
             int percBrightness = (int)numericUpDownMaxBrightness.Value;
-            this.DoBrightnessTest(DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection, this._intCorrection));
+            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection));
         }
 
         /// <summary>
