@@ -15,17 +15,17 @@ namespace DALNOVAN.Config.Converter
         /// <summary>
         /// Maps 0 to 100 percent onto 0 to 255, scaled by a correction factor capped at 1.
         /// </summary>
-        public static int PercentToBrightness(double percent, double extCorrection)
+        public static int PercentToBrightness(double percent, double extCorrection, double intCorrection)
         {
             if(percent < 0 || percent > 100)
                 throw new ArgumentOutOfRangeException("percent");
             
             // zulässige Bereiche:
-            double val = SafetyDisplayConfigurator.Properties.Settings.Default.brightnessCorrection;
+            double val = intCorrection;
             val = val <= 1 ? val : 1;
             extCorrection = extCorrection <= 1 ? extCorrection : 1;
-            // A positive extCorrection replaces the stored setting; zero or a negative value falls
-            // back to the setting.
+            // A positive extCorrection replaces the internal correction (the setting
+            // brightnessCorrection); zero or a negative value falls back to it.
             val = extCorrection > 0 ? extCorrection : val;
             percent = percent * val;
 
@@ -33,13 +33,13 @@ namespace DALNOVAN.Config.Converter
             return (int) Math.Round(percent / 100 * 255);
         }
 
-        public static decimal BrightnessToPercent(int brightness, double extCorrection)
+        public static decimal BrightnessToPercent(int brightness, double extCorrection, double intCorrection)
         {
             if (brightness < 0)
                 throw new ArgumentOutOfRangeException("brightness");            
              
             // zulässige Bereiche:
-            double val = SafetyDisplayConfigurator.Properties.Settings.Default.brightnessCorrection;
+            double val = intCorrection;
             val = val <= 1 ? val : 1;
             extCorrection = extCorrection <= 1 ? extCorrection : 1;
             val = extCorrection > 0 ? extCorrection : val;

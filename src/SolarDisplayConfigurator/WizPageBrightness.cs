@@ -19,6 +19,7 @@ namespace SolarDisplayConfigurator
 		/// use -1 as the external correction.
 		/// </summary>
 		private double _extCorrection = -1;
+		private double _intCorrection = SafetyDisplayConfigurator.Properties.Settings.Default.brightnessCorrection;
         private IContainer components;
         private Button vistaButtonTestMaxBrightness;
         private Button vistaButtonTestMinBrightness;
@@ -106,9 +107,9 @@ namespace SolarDisplayConfigurator
 			bool isAutoBrightness = checkBoxBrightnessCtrl.Checked;
 			// All three values are converted and stored whatever the mode, so switching modes
 			// later keeps both the fixed value and the range.
-			int defBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownBrightness.Value, this._extCorrection);
-			int minBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMinBrightness.Value, this._extCorrection);
-			int maxBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMaxBrightness.Value, this._extCorrection);
+			int defBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownBrightness.Value, this._extCorrection, this._intCorrection);
+			int minBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMinBrightness.Value, this._extCorrection, this._intCorrection);
+			int maxBrightness = global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness((int)numericUpDownMaxBrightness.Value, this._extCorrection, this._intCorrection);
 
             // Created on first use, then only its fields are overwritten.
             if (this._wizardData.BrightnessParameter == null)
@@ -165,9 +166,9 @@ namespace SolarDisplayConfigurator
             // state follows the loaded mode at once.
             checkBoxBrightnessCtrl.Checked = this._wizardData.BrightnessParameter.AutoBrightness;
 
-			numericUpDownBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.DefBrightness, this._extCorrection);
-			numericUpDownMinBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MinBrightness, this._extCorrection);
-			numericUpDownMaxBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MaxBrightness, this._extCorrection);
+			numericUpDownBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.DefBrightness, this._extCorrection, this._intCorrection);
+			numericUpDownMinBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MinBrightness, this._extCorrection, this._intCorrection);
+			numericUpDownMaxBrightness.Value = global::DALNOVAN.Config.Converter.BrightnessParam.BrightnessToPercent(this._wizardData.BrightnessParameter.MaxBrightness, this._extCorrection, this._intCorrection);
         }
 
         private void checkBoxBrightnessCtrl_CheckedChanged(object sender, EventArgs e)
