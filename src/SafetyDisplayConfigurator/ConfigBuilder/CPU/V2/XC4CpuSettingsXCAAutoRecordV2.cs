@@ -47,8 +47,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
         }
 
         /// <summary>
-        /// Counters 0 and 1 read crossed inputs: counter 0 takes input 1 and counter 1 takes input
-        /// 0. Both clear their state on the daily event and have no count-reset event.
+        /// Counters 0 and 1 write crossed channels: counter 0 writes energy channel 1 and counter 1
+        /// channel 0. Both have the daily count event and no reset event.
         /// </summary>
         private void S0SettingsAutoRecord()
         {
@@ -58,28 +58,28 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 0,
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 1,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                resetCount: XC4UserParamHandlerV2.XC4Event.None,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 1,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.None,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
             // S0 Ch 1 -> C1  restart every day at 0:00
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 1,
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 0,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                resetCount: XC4UserParamHandlerV2.XC4Event.None,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 0,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.None,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
             // The parameters of both counters go out as one item list.
@@ -111,9 +111,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 1)
@@ -126,9 +126,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 3)
@@ -141,9 +141,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 2)
@@ -156,9 +156,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
             }

@@ -43,9 +43,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
         }
 
         /// <summary>
-        /// Both counters are always configured, whatever the display uses. Counter 1 clears its
-        /// state daily and its count on S0_CHANNEL_0. Counter 2 clears its state on S0_CHANNEL_0
-        /// and its count on S0_CHANNEL_1.
+        /// Both counters are always configured, whatever the display uses. Counter 1 has the daily
+        /// count event and is reset on S0_CHANNEL_0. Counter 2 has count event S0_CHANNEL_0
+        /// and is reset on S0_CHANNEL_1.
         /// </summary>
         private void S0Settings()
         {
@@ -55,28 +55,28 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 XCACpuParamsDef.CounterIndex(1),
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 1,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 1,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
             // S0Ch1 -> C2
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 XCACpuParamsDef.CounterIndex(2),
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 2,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
-                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 2,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
             // The parameters of both counters are sent as one item list.
@@ -107,9 +107,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 1)
@@ -122,9 +122,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 2)
@@ -137,9 +137,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
             }

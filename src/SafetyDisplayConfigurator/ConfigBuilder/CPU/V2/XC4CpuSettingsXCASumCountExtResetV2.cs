@@ -44,8 +44,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
         // Note: reset state depends on counter index since these are different event generators!
         private void S0Settings()
         {
-            // Counter 0 reads input 0 and clears its state daily. Counter 1 reads input 1 and
-            // clears its state on S0_CHANNEL_1. Both clear their count on S0_CHANNEL_0, so one
+            // Counter 0 writes energy channel 0 with the daily count event. Counter 1 writes channel 1
+            // with count event S0_CHANNEL_1. Both are reset on S0_CHANNEL_0, so one
             // event restarts the counts of both.
             List<string> paramList = new List<string>();
 
@@ -53,28 +53,28 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 0,
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 0,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 0,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
             // S1Ch1 -> C1 reset state by 21
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 1,
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 1,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
-                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 1,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
 
@@ -105,9 +105,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 1)
@@ -120,9 +120,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 2)
@@ -135,9 +135,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
             }

@@ -52,17 +52,17 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
             XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                 XCACpuParamsDef.CounterIndex(1),
                 enable: true,
-                outputEventIndex: -1,
-                inputIndex: 1,
-                impulseFactor: 1,
-                debounceCnt: 0,
-                debouncePeriod: 1000,
-                resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
-                lowerBound: 1
+                powerChannel: -1,
+                energyChannel: 1,
+                scaleFactor: 1,
+                shiftNum: 0,
+                energyMult: 1000,
+                countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                resetEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_0,
+                mode: 1
                 ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
-            // Counter 2 uses input 2 and restarts its count on S0_CHANNEL_1. Counter 0 is then
+            // Counter 2 writes energy channel 2 and restarts its count on S0_CHANNEL_1. Counter 0 is then
             // left unconfigured.
             if (HasDispSourceChannel(2))
             { 
@@ -70,14 +70,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.S0ParamSettings(
                     XCACpuParamsDef.CounterIndex(2),
                     enable: true,
-                    outputEventIndex: -1,
-                    inputIndex: 2,
-                    impulseFactor: 1,
-                    debounceCnt: 0,
-                    debouncePeriod: 1000,
-                    resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                    resetCount: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
-                    lowerBound: 1
+                    powerChannel: -1,
+                    energyChannel: 2,
+                    scaleFactor: 1,
+                    shiftNum: 0,
+                    energyMult: 1000,
+                    countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                    resetEvent: XC4UserParamHandlerV2.XC4Event.S0_CHANNEL_1,
+                    mode: 1
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
 
                 // Display channels 2 and 0 together would need counters 2 and 0 at once, which
@@ -97,14 +97,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                     // resolve by interrupt vector of first E field (C0)
                     XCACpuParamsDef.CounterIndex(0),
                     enable: true,
-                    outputEventIndex: -1,
-                    inputIndex: 0,
-                    impulseFactor: 1,
-                    debounceCnt: 0,
-                    debouncePeriod: 1000,
-                    resetState: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
-                    resetCount: XC4UserParamHandlerV2.XC4Event.None,
-                    lowerBound: 1
+                    powerChannel: -1,
+                    energyChannel: 0,
+                    scaleFactor: 1,
+                    shiftNum: 0,
+                    energyMult: 1000,
+                    countEvent: XC4UserParamHandlerV2.XC4Event.DAY_OF_MONTH,
+                    resetEvent: XC4UserParamHandlerV2.XC4Event.None,
+                    mode: 1
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
             }
 
@@ -136,9 +136,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 1)
@@ -151,9 +151,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
                 else if (i == 2)
@@ -166,9 +166,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                         stageOperator,
                         stageTransition,
                         stageFilter,
-                        intervalTime: 0,
-                        accIntervalTime: 0,
-                        resetTime: 0
+                        textWidth: 0,
+                        valuePosition: 0,
+                        fraction: 0
                     ).ToArray(), paramList, XC4CpuCmdList.cmdSet);
                 }
             }

@@ -2,29 +2,32 @@ using System;
 using System.Collections.Generic;
 using SolarDisplayConfigurator;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
+using DALNOVAN.Config.Converter.V1;
 using DALNOVAN.IO;
 using DALNOVAN;
 
 
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
     /// <summary>
     /// CPU Setup for DALNOVAN SystemFields
     /// </summary>
     [CLSCompliant(false)]
-    class XC4CpuSysFieldSettings : IXC4SettingsGenerator
+    class XC4CpuSysFieldSettingsV1 : IXC4SettingsGenerator
     {
         private WizardData _wizardData;
-        private XC4UserParamHandler _userParams;
+        private XC4UserParamHandlerV1 _userParams;
 
         private List<ComSourceItem> _cmdList = new List<ComSourceItem>();
  
         /// <summary>
         /// Unlike the XCA generators, this one does not set the static builder UserParams.
         /// </summary>
-        public XC4CpuSysFieldSettings(WizardData wizardData, 
-            XC4UserParamHandler userParams)
+        public XC4CpuSysFieldSettingsV1(WizardData wizardData, 
+            XC4UserParamHandlerV1 userParams)
         {
             if (wizardData == null)
                 throw new ArgumentNullException("wizardData");
@@ -67,7 +70,7 @@ namespace DALNOVAN.Settings.Builder
         /// </summary>
         private void RelayDeviceSettings()
         {
-            RelayDeviceConverter converter = new RelayDeviceConverter();
+            RelayDeviceConverterV1 converter = new RelayDeviceConverterV1();
             converter.UserParams = _userParams;
             converter.WizardData = _wizardData;
             converter.AdminParams = null;
@@ -80,7 +83,7 @@ namespace DALNOVAN.Settings.Builder
 
         private void TempSensorSettings()
         {
-            TempSensorConverter converter = new TempSensorConverter();
+            TempSensorConverterV1 converter = new TempSensorConverterV1();
             converter.AdminParams = null;
             converter.UserParams = _userParams;
             converter.WizardData = _wizardData;
@@ -93,7 +96,7 @@ namespace DALNOVAN.Settings.Builder
 
         private void TimeValueSettings()
         {
-            TimeFieldConverter converter = new TimeFieldConverter();
+            TimeFieldConverterV1 converter = new TimeFieldConverterV1();
             converter.AdminParams = null;
             converter.UserParams = _userParams;
             converter.WizardData = _wizardData;
@@ -107,7 +110,7 @@ namespace DALNOVAN.Settings.Builder
        
         private void DateValueSettings()
         {
-            DateFieldConverter converter = new DateFieldConverter();
+            DateFieldConverterV1 converter = new DateFieldConverterV1();
             converter.AdminParams = null;
             converter.UserParams = _userParams;
             converter.WizardData = _wizardData;
@@ -119,7 +122,7 @@ namespace DALNOVAN.Settings.Builder
 
         private void VerboseValueSettings()
         {
-            VerboseFieldConverter converter = new VerboseFieldConverter();
+            VerboseFieldConverterV1 converter = new VerboseFieldConverterV1();
             converter.AdminParams = null;
             converter.UserParams = _userParams;
             converter.WizardData = _wizardData;
@@ -132,7 +135,7 @@ namespace DALNOVAN.Settings.Builder
 
         private void IntensityValueSettings()
         {
-            IntensityConverter converter = new IntensityConverter();
+            IntensityConverterV1 converter = new IntensityConverterV1();
             converter.AdminParams = null;
             converter.UserParams = _userParams;
             converter.WizardData = _wizardData;

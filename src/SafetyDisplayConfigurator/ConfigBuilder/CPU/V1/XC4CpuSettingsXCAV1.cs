@@ -1,18 +1,20 @@
 using System;
 using System.Collections.Generic;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 using SolarDisplayConfigurator;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
 	/// <summary>
 	/// Settings generator for the counter-based display variant that reads energy and power from S0
 	/// pulse inputs.
 	/// </summary>
-	class XC4CpuSettingsXCA : XC4CpuSettingsXCABase
+	class XC4CpuSettingsXCAV1 : XC4CpuSettingsXCABaseV1
 	{
-		public XC4CpuSettingsXCA(WizardData wizardData, XC4UserParamHandler userParams)
+		public XC4CpuSettingsXCAV1(WizardData wizardData, XC4UserParamHandlerV1 userParams)
 			: base(wizardData, userParams)
 		{ }
 
@@ -42,7 +44,7 @@ namespace DALNOVAN.Settings.Builder
 			List<string> cmdList = new List<string>(); // output command list
 			
 			XC4ParamConverter.XC4ParamListToSetCmdList(
-				XC4UserParamBuilder.S0ParamSettings(
+				XC4UserParamBuilderV1.S0ParamSettings(
 					XCACpuParamsDef.CounterIndex(1), true, -1,
 					1, 1, 0, 1000, 6, 1, mode, false).ToArray(),
 				cmdList, XC4CpuCmdList.cmdSet);
@@ -51,7 +53,7 @@ namespace DALNOVAN.Settings.Builder
 			// channel 0 together throws.
 			if(HasDispSourceChannel(2)) {
 				XC4ParamConverter.XC4ParamListToSetCmdList(
-					XC4UserParamBuilder.S0ParamSettings(
+					XC4UserParamBuilderV1.S0ParamSettings(
 						XCACpuParamsDef.CounterIndex(2), true, -1,
 						2, 1, 0, 1000, 6, 2, mode, false).ToArray(),
 					cmdList, XC4CpuCmdList.cmdSet);
@@ -60,7 +62,7 @@ namespace DALNOVAN.Settings.Builder
 				}
 			} else {
 				XC4ParamConverter.XC4ParamListToSetCmdList(
-					XC4UserParamBuilder.S0ParamSettings(
+					XC4UserParamBuilderV1.S0ParamSettings(
 						XCACpuParamsDef.CounterIndex(0), true, -1,
 						0, 1, 0, 1000, 6, 0, mode, false).ToArray(),
 					cmdList, XC4CpuCmdList.cmdSet);
@@ -85,7 +87,7 @@ namespace DALNOVAN.Settings.Builder
 					offset = 0;
 					
 					XC4ParamConverter.XC4ParamListToSetCmdList(
-						XC4UserParamBuilder.EvalParamSettings(
+						XC4UserParamBuilderV1.EFieldSettings(
 							i, scale, shift, offset, 0, 0, 0).ToArray(),
 						cmdList, XC4CpuCmdList.cmdSet);
 				}

@@ -3,20 +3,22 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
-using DALNOVAN.Settings.Builder;
+using SolarDisplayConfigurator;
 
-namespace SafetyDisplayConfigurator
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
     /// <summary>
     /// Copy of class XC4CpuSettingsXCA. Needed to cover feature XCAOption.SumCounterExtReset (op. 1477).
     /// CPU settings for display type XCA.
     /// </summary>
-    internal class XC4CpuSettingsXCASumCountExtReset : XC4CpuSettingsXCABase
+    internal class XC4CpuSettingsXCASumCountExtResetV1 : XC4CpuSettingsXCABaseV1
     {
         // ---------------
         // public methods
-        public XC4CpuSettingsXCASumCountExtReset(WizardData wizardData, XC4UserParamHandler userParams)
+        public XC4CpuSettingsXCASumCountExtResetV1(WizardData wizardData, XC4UserParamHandlerV1 userParams)
             :
             base(wizardData, userParams)
         {
@@ -55,8 +57,8 @@ namespace SafetyDisplayConfigurator
             // and eighth; both use 1000 in the seventh argument.
             List<String> set = new List<string>();
 
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.S0ParamSettings(0, true, -1, 0, 1, 0, 1000, 6, 1, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.S0ParamSettings(1, true, -1, 1, 1, 0, 1000, 2, 1, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(0, true, -1, 0, 1, 0, 1000, 6, 1, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(1, true, -1, 1, 1, 0, 1000, 2, 1, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
 
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(set));
 
@@ -75,14 +77,14 @@ namespace SafetyDisplayConfigurator
             // divisor 0; every other evaluation field gets no command from this step.
             for (int i = 0; i < _userParams.EFields; i++)
             {
-                if (i == (int)XC4UserParamHandler.EvalFields.EvalField1 ||
-                    i == (int)XC4UserParamHandler.EvalFields.EvalField2 ||
-                    i == (int)XC4UserParamHandler.EvalFields.EvalField3)
+                if (i == 0 ||
+                    i == 1 ||
+                    i == 2)
                 {
                     input = 1;
                     operation = 0;
                     divisor = 0;
-                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.EvalParamSettings(i, input, operation, divisor, 0, 0, 0).ToArray(), set, XC4CpuCmdList.cmdSet);
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EFieldSettings(i, input, operation, divisor, 0, 0, 0).ToArray(), set, XC4CpuCmdList.cmdSet);
                 }
             }
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(set));
@@ -92,8 +94,8 @@ namespace SafetyDisplayConfigurator
         {
             List<String> set = new List<string>();
 
-            // A single arithmetic entry at index 0 using the Plus operation.
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.CalcArithmeticSettings(0, true, 0, (int)XC4UserParamBuilder.CalcArithmeticSettingsOperationType.Plus, 0, 1).ToArray(), set, XC4CpuCmdList.cmdSet);
+            // A single arithmetic entry at index 0: operation 0 adds channels 0 and 1 into result channel 2.
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.CalcArithmeticSettings(0, true, 0, 2, 0, 1).ToArray(), set, XC4CpuCmdList.cmdSet);
 
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(set));
         }

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 using SafetyDisplayConfigurator;
 
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU
 {
     /// <summary>
     /// CPU Setup for the DALNOVAN time

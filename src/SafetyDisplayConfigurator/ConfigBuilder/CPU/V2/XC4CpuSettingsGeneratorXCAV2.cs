@@ -2,17 +2,19 @@ using System;
 using System.Collections.Generic;
 using DALNOVAN.IO;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using SolarDisplayConfigurator;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
 {
     /// <summary>
     /// Chains the setting generators for the chosen config mode and joins their commands in list
     /// order.
     /// </summary>
-    internal class XC4CpuSettingsGeneratorXCA : IXC4SettingsGenerator
+    internal class XC4CpuSettingsGeneratorXCAV2 : IXC4SettingsGenerator
     {
-        public XC4CpuSettingsGeneratorXCA(WizardData wizardData, XC4UserParamHandler userParams)
+        public XC4CpuSettingsGeneratorXCAV2(WizardData wizardData, XC4UserParamHandlerV2 userParams)
         {
             if (wizardData == null)
                 throw new ArgumentNullException("wizardData");
@@ -24,7 +26,7 @@ namespace DALNOVAN.Settings.Builder
         }
 
         private WizardData _wizardData;
-        private XC4UserParamHandler _userParams;
+        private XC4UserParamHandlerV2 _userParams;
         private List<IXC4SettingsGenerator> _generatorList = new List<IXC4SettingsGenerator>();
         private List<ComSourceItem> _cmdList = new List<ComSourceItem>();
 
@@ -61,18 +63,18 @@ namespace DALNOVAN.Settings.Builder
         {
             // Every mode starts with time and then date. Time carries a 1000 delay and date
             // carries 0.
-            if (_wizardData.ConfigMode == XCAConfigModeType.AlarmDisplay)
+            if (_wizardData.ConfigMode == XCAConfigModeType.Configuration)
             {
                 _generatorList.Add(new XC4CpuTimeSettings() { Delay = 1000 });
                 _generatorList.Add(new XC4CpuDateSettings() { Delay = 0 });
 
-                var settings = (XC4CpuSettingsXCABase)XCAOptionHandler.GetXC4CpuSettingsXCA(_wizardData, _userParams);
+                var settings = (XC4CpuSettingsXCABaseV2)XCAFactory.GetXC4CpuSettingsXCAV2(_wizardData, _userParams);
                 _generatorList.Add(settings);
 
-                var sysFieldGen = new XC4CpuSysFieldSettings(_wizardData, _userParams);
+                var sysFieldGen = new XC4CpuSysFieldSettingsV2(_wizardData, _userParams);
                 _generatorList.Add(sysFieldGen);
 
-                var bnsGen = new XC4BrightnessSettings(_wizardData, _userParams);
+                var bnsGen = new XC4BrightnessSettingsV2(_wizardData, _userParams);
                 _generatorList.Add(bnsGen);
 
                 StandbySettings();
@@ -82,7 +84,7 @@ namespace DALNOVAN.Settings.Builder
                 _generatorList.Add(new XC4CpuTimeSettings() { Delay = 1000 });
                 _generatorList.Add(new XC4CpuDateSettings() { Delay = 0 });
 
-                var bnsGen = new XC4BrightnessSettings(_wizardData, _userParams);
+                var bnsGen = new XC4BrightnessSettingsV2(_wizardData, _userParams);
                 _generatorList.Add(bnsGen);
 
                 StandbySettings();
@@ -92,7 +94,7 @@ namespace DALNOVAN.Settings.Builder
                 _generatorList.Add(new XC4CpuTimeSettings() { Delay = 1000 });
                 _generatorList.Add(new XC4CpuDateSettings() { Delay = 0 });
 
-                var valueGen = new XCAValueSettings(_wizardData, _userParams);
+                var valueGen = new XCAValueSettingsV2(_wizardData, _userParams);
                 _generatorList.Add(valueGen);
             }
             else
@@ -101,7 +103,7 @@ namespace DALNOVAN.Settings.Builder
             // Extra commands always come last, after the mode's own commands.
             if ((ExtCmdList != null) && (ExtCmdList.Count > 0))
             {
-                var list = new ListCmdGen(ExtCmdList);
+                var list = new GenericCmdGen(ExtCmdList);
                 _generatorList.Add(list);
             }
         }
@@ -119,7 +121,7 @@ namespace DALNOVAN.Settings.Builder
                 return; // xca chain does not support power saving mode
 
 
-            var sga = new XC4StandbySettings(_wizardData, _userParams);
+            var sga = new XC4StandbySettingsV2(_wizardData, _userParams);
             _generatorList.Add(sga);
         }
     }

@@ -2,23 +2,25 @@ using System;
 using System.Collections.Generic;
 using SolarDisplayConfigurator;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 using DALNOVAN;
 using SafetyDisplayConfigurator;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
     /// <summary>
     /// CPU Settings for XCA CountInverted 
     /// </summary>
     [CLSCompliant(false)]
-    class XC4CpuSettingsXCAExtResetCount : XC4CpuSettingsXCABase
+    class XC4CpuSettingsXCAExtResetCountV1 : XC4CpuSettingsXCABaseV1
     {
         /// <summary>
         /// Builds the setup for two externally reset counters on channels 1 and 2.
         /// </summary>
-        public XC4CpuSettingsXCAExtResetCount(WizardData wizardData,
-            XC4UserParamHandler userParams)
+        public XC4CpuSettingsXCAExtResetCountV1(WizardData wizardData,
+            XC4UserParamHandlerV1 userParams)
             : base(wizardData, userParams)
         {
            
@@ -65,7 +67,7 @@ namespace DALNOVAN.Settings.Builder
             List<String> cmdList = new List<string>();
 
             // setup external receiver reset counter 1
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.S0ParamSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(
                 XCACpuParamsDef.CounterIndex(1),              //counter //must be special defined in cpu ops
                 true,                         //enable
                 -1,                           //channel
@@ -79,7 +81,7 @@ namespace DALNOVAN.Settings.Builder
                 false).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
 
             // setup external receiver reset counter 2
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.S0ParamSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(
                XCACpuParamsDef.CounterIndex(2),              //counter
                 true,                         //enable
                 -1,                           //channel
@@ -115,7 +117,7 @@ namespace DALNOVAN.Settings.Builder
                         int Enable = 1;
                         int Channel = 0;
                         int Index = 0;
-                        XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.EvalParamSettings(
+                        XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EFieldSettings(
                              i,                    //Var
                                Enable,             //Var.Enable
                                Channel,            //Channel

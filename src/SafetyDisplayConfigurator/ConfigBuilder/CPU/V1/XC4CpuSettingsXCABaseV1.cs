@@ -2,30 +2,33 @@ using System;
 using System.Collections.Generic;
 using SolarDisplayConfigurator;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 using DALNOVAN;
 using SafetyDisplayConfigurator;
+using SafetyDisplayConfigurator.XCAType;
 
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
     /// <summary>
     /// DALNOVAN Base class for XCA CPU setup
     /// </summary>
     [CLSCompliant(false)]
-    abstract class XC4CpuSettingsXCABase : IXC4SettingsGenerator
+    abstract class XC4CpuSettingsXCABaseV1 : IXC4SettingsGenerator
     {
        protected WizardData _wizardData;
-       protected XC4UserParamHandler _userParams;
+       protected XC4UserParamHandlerV1 _userParams;
        protected List<ComSourceItem> _cmdList = new List<ComSourceItem>();
  
 
         /// <summary>
-        /// Sets the shared static UserParams of XC4UserParamBuilder, so the last constructed
+        /// Sets the shared static UserParams of XC4UserParamBuilderV1, so the last constructed
         /// generator decides which handler all builder calls use.
         /// </summary>
-        public XC4CpuSettingsXCABase(WizardData wizardData,
-            XC4UserParamHandler userParams)
+        public XC4CpuSettingsXCABaseV1(WizardData wizardData,
+            XC4UserParamHandlerV1 userParams)
         {
             if (wizardData == null)
                 throw new ArgumentNullException("wizardData");
@@ -36,7 +39,7 @@ namespace DALNOVAN.Settings.Builder
             _userParams = userParams;
 
             // Static assignment: affects every later builder call, not just this instance.
-            XC4UserParamBuilder.UserParams = _userParams;
+            XC4UserParamBuilderV1.UserParams = _userParams;
           
         }
 
@@ -60,7 +63,7 @@ namespace DALNOVAN.Settings.Builder
         {
             // The converter is chosen from the user parameters and wizard data, so the display
             // commands differ by display type.
-            XCADisplayTypeConverterBase converter = XCAOptionHandler.GetDisplayTypeConverter(_userParams, null, _wizardData);
+            IXCADisplayTypeConverter converter = XCAFactory.GetDisplayTypeConverterV1(_userParams, null, _wizardData);
 
             List<String> cmdList = converter.ToXC4UserParameter();
 
@@ -81,8 +84,8 @@ namespace DALNOVAN.Settings.Builder
             List<String> cmdList = new List<string>();
             // Reader type None clears any reader setup; the port is set up afterwards only for
             // RS232.
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.InitReader(
-               XC4UserParamBuilder.XC4Readers.None, //reader type
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.InitFixedReader(
+               0, //reader type
                 false,                                  //set default versions
                 "",                                     //device path if any
                 0,                                      //power watch counter port
@@ -93,7 +96,7 @@ namespace DALNOVAN.Settings.Builder
             if (_wizardData.DispInterface == DisplayInterfaceType.RS232)
             {
                 int baudcodeRead1 = SafetyDisplayConfigurator.Properties.Settings.Default.baudrateCOMA;
-                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.InitReaderPort(0,        //reader number
+                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.InitReaderPort(0,        //reader number
                         baudcodeRead1,       //baudrate
                        -1,                      //charsize-no setup here
                        -1).ToArray(),            //parity-no setup here
@@ -115,7 +118,7 @@ namespace DALNOVAN.Settings.Builder
             for (int i = 0; i < _userParams.CalcArithmeticModules; i++)
             {
                 // disable all aritmetic modules
-                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.CalcArithmeticSettings(
+                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.CalcArithmeticSettings(
                     i,        //index
                     false,    //enable   
                     0,        //function
@@ -127,7 +130,7 @@ namespace DALNOVAN.Settings.Builder
             // disable all fixed-value modules
             for (int i = 0; i < _userParams.CalcFixModules; i++)
             {
-                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.CalcFixSettings(
+                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.CalcFixSettings(
                     i,       //index
                     -1,             //Var
                      0,   //Value   
@@ -135,7 +138,7 @@ namespace DALNOVAN.Settings.Builder
             }
 
             // disable ethnernet transfers
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.EodParamSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EodParamSettings(
                   false,                                 //enable ethernet transfer
                   -1,                                    //port selector EOD 
                   -1,                                    //port selector XCA              
@@ -143,8 +146,8 @@ namespace DALNOVAN.Settings.Builder
                   cmdList, XC4CpuCmdList.cmdSet);
 
             // disable simulator
-            XC4Parameter param = _userParams.GetS0Param(XC4UserParamHandler.S0Params.SimEnable);
-            param.Value = XC4UserParamHandler.EncodeBool(false);
+            XC4Parameter param = _userParams.GetS0Param(XC4UserParamHandlerV1.S0Params.SimEnable);
+            param.Value = XC4UserParamValues.EncodeBool(false);
             XC4ParamConverter.XC4ParamListToSetCmdList(new[] { param }, cmdList, XC4CpuCmdList.cmdSet);
 
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(cmdList));
@@ -156,7 +159,7 @@ namespace DALNOVAN.Settings.Builder
            
             // Static mode with 3600 seconds refreshes the display once an hour; the unused
             // variables are set to -1.
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.RtcSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.RtcSettings(
                  true,  //static display, display update every x seconds
                  3600, //x,  default each display is updated every hour.
                  3600, // y is only if static is set to false. 
@@ -171,7 +174,7 @@ namespace DALNOVAN.Settings.Builder
                  -1,
                  -1).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
 
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.RtcTimeSpanSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.RtcTimeSpanSettings(
                   0, // x
                   0, // y only if static is set to false. 
                   -1,

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU
 {
     /// <summary>
     /// sets the cpu date

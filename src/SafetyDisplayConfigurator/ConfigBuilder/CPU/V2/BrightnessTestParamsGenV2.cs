@@ -1,15 +1,17 @@
 using System.Collections.Generic;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
 {
     /// <summary>
     /// Builds commands that first read the current brightness settings, then switch auto mode off
     /// and set the test intensity.
     /// </summary>
-    class BrightnessTestParamsGen : IXC4SettingsGenerator
+    class BrightnessTestParamsGenV2 : IXC4SettingsGenerator
     {
-        public DALNOVAN.CmdInterface.XC4UserParamHandler CpuUserParams { get; private set; }
+        public XC4UserParamHandlerV2 CpuUserParams { get; private set; }
 
         int _intensity;
         public int Intensity
@@ -27,10 +29,10 @@ namespace DALNOVAN.Settings.Builder
             }
         }
 
-        readonly List<DALNOVAN.IO.ComSourceItem> _cmdList = new List<DALNOVAN.IO.ComSourceItem>();
-        public List<DALNOVAN.IO.ComSourceItem> CmdList { get { return _cmdList; } }
+        readonly List<global::DALNOVAN.IO.ComSourceItem> _cmdList = new List<global::DALNOVAN.IO.ComSourceItem>();
+        public List<global::DALNOVAN.IO.ComSourceItem> CmdList { get { return _cmdList; } }
 
-        public BrightnessTestParamsGen(XC4UserParamHandler cpuUserParams)
+        public BrightnessTestParamsGenV2(XC4UserParamHandlerV2 cpuUserParams)
         {
             if (cpuUserParams == null)
             {
@@ -55,16 +57,16 @@ namespace DALNOVAN.Settings.Builder
             List<XC4Parameter> cpuParams = new List<XC4Parameter>();
             List<string> cmds = new List<string>();
 
-            XC4Parameter xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandler.BrightnessParams.AutoMode);
+            XC4Parameter xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.AutoMode);
             cpuParams.Add(xc4Param);
 
-            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandler.BrightnessParams.DefIntensity);
+            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.DefIntensity);
             cpuParams.Add(xc4Param);
 
-            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandler.BrightnessParams.MaxIntensity);
+            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.MaxIntensity);
             cpuParams.Add(xc4Param);
 
-            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandler.BrightnessParams.MinIntensity);
+            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.MinIntensity);
             cpuParams.Add(xc4Param);
 
             XC4ParamConverter.XC4ParamListToGetCmdList(cpuParams, cmds, XC4CpuCmdList.cmdGet);
@@ -76,11 +78,11 @@ namespace DALNOVAN.Settings.Builder
             List<XC4Parameter> cpuParams = new List<XC4Parameter>();
             List<string> cmds = new List<string>();
 
-            XC4Parameter xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandler.BrightnessParams.AutoMode);
+            XC4Parameter xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.AutoMode);
             // Auto mode must be off, or the fixed test intensity would be overridden.
             cpuParams.Add(new XC4Parameter(xc4Param.Name, "false"));
 
-            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandler.BrightnessParams.DefIntensity);
+            xc4Param = CpuUserParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.DefIntensity);
             cpuParams.Add(new XC4Parameter(xc4Param.Name, Intensity.ToString()));
 
             XC4ParamConverter.XC4ParamListToSetCmdList(cpuParams.ToArray(), cmds, XC4CpuCmdList.cmdSet);

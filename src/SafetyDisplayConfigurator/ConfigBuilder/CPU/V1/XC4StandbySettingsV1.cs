@@ -2,24 +2,26 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 using DALNOVAN;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
     /// <summary>
     /// Settings for Standby Device
     /// </summary>
     [CLSCompliant(false)]
-    class XC4StandbySettings : IXC4SettingsGenerator
+    class XC4StandbySettingsV1 : IXC4SettingsGenerator
     {
         private SolarDisplayConfigurator.WizardData _wizardData;
-        private XC4UserParamHandler _userParams;
+        private XC4UserParamHandlerV1 _userParams;
         private List<ComSourceItem> _cmdList = new List<ComSourceItem>();
          
         /// <summary>Konstruktor</summary>
-        public XC4StandbySettings(SolarDisplayConfigurator.WizardData wizardData, 
-            XC4UserParamHandler userParams)
+        public XC4StandbySettingsV1(SolarDisplayConfigurator.WizardData wizardData, 
+            XC4UserParamHandlerV1 userParams)
         {
             if (wizardData == null)
                 throw new ArgumentNullException("wizardData");
@@ -30,7 +32,7 @@ namespace DALNOVAN.Settings.Builder
             _wizardData = wizardData;
             _userParams = userParams;
 
-            XC4UserParamBuilder.UserParams = _userParams;
+            XC4UserParamBuilderV1.UserParams = _userParams;
         }
 
         /// <summary>
@@ -61,7 +63,7 @@ namespace DALNOVAN.Settings.Builder
                 endTimeSecs = 86400;   //never on
             }
 
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.StandbySettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.StandbySettings(
                 startTimeSecs,
                 endTimeSecs).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
 

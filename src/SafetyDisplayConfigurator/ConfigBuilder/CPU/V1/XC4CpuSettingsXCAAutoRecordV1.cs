@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using SolarDisplayConfigurator;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.IO;
 using DALNOVAN;
 using SafetyDisplayConfigurator;
 
-namespace DALNOVAN.Settings.Builder
+namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 {
     /// <summary>
     /// CPU Settings for XCA AutoRecord 
@@ -16,10 +18,10 @@ namespace DALNOVAN.Settings.Builder
     /// for the saftey display.
     /// </remarks>
     [CLSCompliant(false)]
-    class XC4CpuSettingsXCAAutoRecord : XC4CpuSettingsXCABase
+    class XC4CpuSettingsXCAAutoRecordV1 : XC4CpuSettingsXCABaseV1
     {
-        public XC4CpuSettingsXCAAutoRecord(WizardData wizardData,
-            XC4UserParamHandler userParams)
+        public XC4CpuSettingsXCAAutoRecordV1(WizardData wizardData,
+            XC4UserParamHandlerV1 userParams)
             : base(wizardData, userParams)
         {
            
@@ -69,7 +71,7 @@ namespace DALNOVAN.Settings.Builder
           
             List<String> cmdList = new List<string>();
             // setup external receiver reset counter 1
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.S0ParamSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(
                 0,                        //counter
                 true,                     //enable
                 -1,                       //channel
@@ -84,7 +86,7 @@ namespace DALNOVAN.Settings.Builder
 
 
            // setup external receiver reset counter 1
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.S0ParamSettings(
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(
                 1,                        //counter
                 true,                     //enable
                 -1,                       //channel
@@ -123,7 +125,7 @@ namespace DALNOVAN.Settings.Builder
                         int Enable = 1;
                         int Channel = 0;
                         int Index = 0;
-                        XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.EvalParamSettings(
+                        XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EFieldSettings(
                              i,                   //Var
                              Enable,                       //Var.Enable
                              Channel,                       //Channel
@@ -151,7 +153,7 @@ namespace DALNOVAN.Settings.Builder
                 // setup power calculation
                 List<String> cmdList = new List<string>();
 
-                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilder.CalcArithmeticSettings(
+                XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.CalcArithmeticSettings(
                     0,                        //AritDel Index
                     true,                     // enable
                     7,                        // Function
