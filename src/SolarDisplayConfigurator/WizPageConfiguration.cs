@@ -469,7 +469,7 @@ namespace SolarDisplayConfigurator
 
             // Only the first error decides the message. Timeout errors get their own text, and
             // everything else, including an empty list, gets the generic text.
-            if (errList.Count > 0 && errList[0].ErrCode == XC4ConfigError.ErrCodeEnum.AnswerTimeout)
+            if (errList.Count > 0 && errList[0].ErrCode == XC4ConfigErrCode.RxTimeOut)
             {
                 return _rmMessage.GetString("strErrDisplayNotResponding");
             }
@@ -488,9 +488,9 @@ namespace SolarDisplayConfigurator
         private bool CheckConfigResult(out string msg)
         {
             XC4ConfigResult result = _configurator.ConfigResult;
-            string connectTarget = _configurator.ConfigTarget;
+            XC4ConfigTarget connectTarget = _configurator.ConfigTarget;
 
-            if (result == XC4ConfigResult.ConfigCompleted)
+            if (result == XC4ConfigResult.Success)
             {
                 msg = _rmMessage.GetString("strErrTransmitSettingsSuccess");
                 // For virtually detected displays, the path of the settings file is added to the
