@@ -22,7 +22,7 @@ namespace DALNOVAN.CmdInterface
     /// <summary>
     /// Wert des Parameters (z.B. Wert des Sensorparameters)
     /// </summary>
-    public string Value
+    public virtual string Value
     {
       get;
       set;
