@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using DALNOVAN.Settings.Builder;
+using DALNOVAN.Config.Builder;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.CmdInterface.ETH;
 using DALNOVAN.IO;
 using DALNOVAN.IO.AppData;
-using DALNOVAN.IO.Evaluation;
+using DALNOVAN.Evaluation;
 
 namespace SolarDisplayConfigurator {
     /// <summary>

@@ -1,18 +1,26 @@
 using System;
 using System.Windows.Forms;
 using System.Resources;
+using DALNOVAN.AppData;
 using DALNOVAN.CmdInterface;
-using DALNOVAN.IO.Evaluation;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.Evaluation;
 using DALNOVAN.IO.AppData;
-using DALNOVAN.Settings.Builder;
+using DALNOVAN.Config.Builder;
+using DALNOVAN.Config.Converter;
 using SafetyDisplayConfigurator;
+using SafetyDisplayConfigurator.Communication.Handler;
+using SafetyDisplayConfigurator.ConfigBuilder.ETH;
+using SafetyDisplayConfigurator.XCAType;
 
 namespace SolarDisplayConfigurator {
     /// <summary>
     /// Sends command sequence to device to read XCA parameters.
     /// Reads and parses the response of the device.    
+    /// XCARequesterV1 / XCARequesterV2 supply the read command generator and the converters of
+    /// their CPU parameter set.
     /// </summary>
-    internal class XCARequester : XC4ParamRequester {
+    internal abstract class XCARequester : XC4ParamRequester {
         /// <summary>
         /// Read only property
         /// </summary>
@@ -24,35 +32,43 @@ namespace SolarDisplayConfigurator {
         /// <summary>
         /// Read only property
         /// </summary>
-        public BrightnessParam Brightness { get; private set; }
+        public BrightnessParam Brightness { get; protected set; }
         /// <summary>
         /// Read only property; Null if read failed or not configured.
         /// </summary>
-        public RelayDevice RelayDevice { get; private set; }
+        public RelayDevice RelayDevice { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
-        public Temperature[] TempValues { get; private set; }
+        public Temperature[] TempValues { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
-        public Humidity[] HumidityValues { get; private set; }
+        public Humidity[] HumidityValues { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
-        public DateTimeValue TimeValue { get; private set; }
+        public DateTimeValue TimeValue { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
-        public DateTimeValue DateValue { get; private set; }
+        public DateTimeValue DateValue { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
-        public VerboseValue[] VerboseValues { get; private set; }
+        public VerboseValue[] VerboseValues { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
-        public IntensityValue[] IntensityValues { get; private set; }
+        public IntensityValue[] IntensityValues { get; protected set; }
+        /// <summary>
+        /// Read only property; Null for a parameter set without external sensors.
+        /// </summary>
+        public Temperature[] TempValuesExt { get; protected set; }
+        /// <summary>
+        /// Read only property; Null for a parameter set without external sensors.
+        /// </summary>
+        public Humidity[] HumidityValuesExt { get; protected set; }
         /// <summary>
         /// Read only property
         /// </summary>
@@ -60,25 +76,12 @@ namespace SolarDisplayConfigurator {
         /// <summary>
         /// Read only property
         /// </summary>
-        public StandbyParam Standby { get; private set; }
+        public StandbyParam Standby { get; protected set; }
         public XCARequester(ResourceManager rmMessage) : base(rmMessage) {
             // Virtual display values are set here so a virtually detected display gets XCA values.
             VirtualDispParams = new VirtualXCAParams();
         }
 
-        protected override IXC4SettingsGenerator GetCpuParamsToReadGen() {
-            // Unlike the base class, missing CPU handlers are an error here, not a skipped read.
-            if (CpuUserParams == null) {
-                throw new ArgumentNullException("CpuUserParams");
-            }
-            if (CpuAdminParams == null) {
-                throw new ArgumentNullException("CpuAdminParams");
-            }
-            return new ReadCpuParamsGen(CpuUserParams, CpuAdminParams) {
-                ReadDispValues = true,
-                ReadStandbyParams = XCAChainDef.IsPowerSavingModeSupported(DispDevice.VerCpu),
-            };
-        }
         protected override IXC4SettingsGenerator GetEthParamsToReadGen() {
             if (EthUserParams == null) {
                 return null;
@@ -150,7 +153,7 @@ namespace SolarDisplayConfigurator {
 
         private bool CpuParamsToDisplay() {
             XCADisplayType type;
-            TypeTransformer tt = XCAOptionHandler.GetDisplayTypeConverter(CpuUserParams, CpuAdminParams, null);
+            IXCADisplayTypeConverter tt = GetDisplayTypeConverter();
             if (tt.ToXCADisplayType(out type)) {
                 Display = type;
                 return true;
@@ -158,110 +161,28 @@ namespace SolarDisplayConfigurator {
             return false;
         }
 
-        private bool CpuParamsToBrightness() {
-            BrightnessParam param;
-            BrightnessConverter converter = new BrightnessConverter() { UserParams = this.CpuUserParams };
-            if (converter.ToBrightness(out param)) {
-                Brightness = param;
-                return true;
-            }
-            return false;
-        }
-        private bool CpuParamsToRelayDevice() {
-            RelayDevice param;
-            RelayDeviceConverter converter = new RelayDeviceConverter() {
-                UserParams = this.CpuUserParams,
-                AdminParams = this.CpuAdminParams,
-                DispData = this.DispData,
-            };
-            if (converter.ToRelayDevice(out param)) {
-                this.RelayDevice = param;
-                return true;
-            }
-            // Cleared so an older device from a previous call does not remain.
-            this.RelayDevice = null;
-            return false;
-        }
-        private void CpuParamsToTempSensor() {
-            TempSensorConverter converter = new TempSensorConverter() {
-                AdminParams = this.CpuAdminParams,
-                UserParams = null,
-                WizardData = null,
-            };
-
-            Temperature[] temp;
-            converter.ToTemperature(out temp);
-            Humidity[] humidity;
-            converter.ToHumidity(out humidity);
-
-            this.TempValues = temp;
-            this.HumidityValues = humidity;
-        }
-        private bool CpuParamsToTimeValue() {
-            DateTimeValue param;
-            TimeFieldConverter converter = new TimeFieldConverter() {
-                AdminParams = this.CpuAdminParams,
-                UserParams = null,
-                WizardData = null,
-            };
-            if (converter.ToTimeValue(out param)) {
-                this.TimeValue = param;
-                return true;
-            }
-            // The converter's output is kept even on failure.
-            this.TimeValue = param;
-            return false;
-        }
-        private bool CpuParamsToDateValue() {
-            DateTimeValue param;
-            DateFieldConverter converter = new DateFieldConverter() {
-                AdminParams = this.CpuAdminParams,
-                UserParams = null,
-                WizardData = null,
-            };
-            if (converter.ToDateValue(out param)) {
-                this.DateValue = param;
-                return true;
-            }
-            this.DateValue = param;
-            return false;
-        }
-        private void CpuParamsToVerboseValues() {
-            VerboseValue[] verbose;
-            VerboseFieldConverter converter = new VerboseFieldConverter() {
-                AdminParams = this.CpuAdminParams,
-                UserParams = null,
-                WizardData = null,
-            };
-            converter.ToVerboseValue(out verbose);
-            this.VerboseValues = verbose;
-        }
-        private void CpuParamsToIntensityValues() {
-            IntensityValue[] param;
-            IntensityConverter converter = new IntensityConverter() {
-                AdminParams = this.CpuAdminParams,
-                UserParams = null,
-                WizardData = null,
-            };
-            converter.ToIntensity(out param);
-            this.IntensityValues = param;
-        }
+        /// <summary>
+        /// Gets the display type converter of the CPU parameter set (XCAFactory, by option)
+        /// </summary>
+        protected abstract IXCADisplayTypeConverter GetDisplayTypeConverter();
+        protected abstract bool CpuParamsToBrightness();
+        protected abstract bool CpuParamsToRelayDevice();
+        /// <summary>
+        /// Sets TempValues and HumidityValues (and TempValuesExt, HumidityValuesExt where the
+        /// parameter set has external sensors).
+        /// </summary>
+        protected abstract void CpuParamsToTempSensor();
+        protected abstract bool CpuParamsToTimeValue();
+        protected abstract bool CpuParamsToDateValue();
+        protected abstract void CpuParamsToVerboseValues();
+        protected abstract void CpuParamsToIntensityValues();
+        protected abstract bool CpuParamsToStandby();
 
         private bool EthParamsToNetParams() {
             NetworkParam param;
             NetworkConverter converter = new NetworkConverter() { EthUserParams = this.EthUserParams };
             if (converter.ToNetwork(out param)) {
                 Network = param;
-                return true;
-            }
-            return false;
-        }
-
-        private bool CpuParamsToStandby() {
-            StandbyParam param;
-            StandbyConverter converter = new StandbyConverter() { UserParams = this.CpuUserParams };
-            if (converter.ToStandby(out param)) {
-                this.Standby = param;
                 return true;
             }
             return false;

@@ -1,7 +1,8 @@
 using System.Net;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.ETH;
 
-namespace DALNOVAN.Settings.Builder
+namespace DALNOVAN.Config.Converter
 {
     /// <summary>
     /// Reads the Ethernet settings into a NetworkParam.
@@ -36,7 +37,7 @@ namespace DALNOVAN.Settings.Builder
             {
                 XC4Parameter tempParam = EthUserParams.GetSystemParams(EthModuleParamHandler.SystemParams.Dhcp);
                 bool newDhcpEnable = false;
-                if (XC4UserParamHandler.DecodeBool(tempParam.Value, out newDhcpEnable))
+                if (EthModuleParamHandler.DecodeBool(tempParam.Value, out newDhcpEnable))
                 {
                     dhcpEnable = newDhcpEnable;
                 }

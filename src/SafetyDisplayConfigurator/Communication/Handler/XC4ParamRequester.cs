@@ -4,11 +4,17 @@ using System.Text;
 using System.Windows.Forms;
 using System.Resources;
 using DALNOVAN.CmdInterface;
+using DALNOVAN.CmdInterface.CPU;
+using DALNOVAN.CmdInterface.ETH;
 using DALNOVAN.IO;
-using DALNOVAN.IO.AppData;
-using DALNOVAN.Settings.Builder;
+using DALNOVAN.AppData;
+using DALNOVAN.Config.Builder;
+using SafetyDisplayConfigurator.ConfigBuilder.CPU.V1;
+using SafetyDisplayConfigurator.ConfigBuilder.CPU.V2;
+using SafetyDisplayConfigurator.ConfigBuilder.ETH;
+using SolarDisplayConfigurator;
 
-namespace SolarDisplayConfigurator {
+namespace SafetyDisplayConfigurator.Communication.Handler {
     /// <summary>
     /// Sends command sequence to device to read DALNOVAN parameters.
     /// Reads and parses the response of the device.    
@@ -36,11 +42,11 @@ namespace SolarDisplayConfigurator {
         /// <summary>
         /// XC4ParamHandler for CPU user parameters
         /// </summary>
-        public XC4UserParamHandler CpuUserParams { get; set; }
+        public XC4ParamHandler CpuUserParams { get; set; }
         /// <summary>
         /// XC4ParamHandler for CPU admin parameters
         /// </summary>
-        public XC4AdminParamHandler CpuAdminParams { get; set; }
+        public XC4ParamHandler CpuAdminParams { get; set; }
         /// <summary>
         /// XC4ParamHandler for ETH user parameters
         /// </summary>
@@ -127,7 +133,7 @@ namespace SolarDisplayConfigurator {
             // Only StartFailed and ConfigFailed stop here; any other failed result falls through
             // and is treated as a successful read.
             if (!reader.Read()) {
-                if (reader.Result == DALNOVAN.IO.XC4ConfigResult.StartFailed) {
+                if (reader.Result == XC4ConfigResult.StartFailed) {
                     MessageBox.Show(_rmMessage.GetString("strErrDispConnect"),
                         _rmMessage.GetString("strAppName"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -174,7 +180,10 @@ namespace SolarDisplayConfigurator {
                 return null;
             }
             // Screen contents are not requested by the base class.
-            return new ReadAllCpuParamsGen(CpuUserParams, CpuAdminParams) { ReadDispValues = false, };
+            if (CpuUserParams is XC4UserParamHandlerV1) {
+                return new ReadAllCpuParamsGenV1(CpuUserParams as XC4UserParamHandlerV1, CpuAdminParams as XC4AdminParamHandlerV1) { ReadDispValues = false, };
+            }
+            return new ReadAllCpuParamsGenV2(CpuUserParams as XC4UserParamHandlerV2, CpuAdminParams as XC4AdminParamHandlerV2) { ReadDispValues = false, };
         }
         /// <summary>
         /// Gets IXC4SettingsGenerator for ETH parameters to read
