@@ -75,7 +75,7 @@ namespace SafetyDisplayConfigurator {
             // message, so all faults appear in a single dialog.
             for (int i = 0; i < values.Length; i++) {
                 if (!values[i].Valid) {
-                    string row = string.Format("Fehler D-Field {0}\r\n", values[i].Line);
+                    string row = string.Format("Fehler D-Field {0}\r\n", values[i].NumCellIndex);
                     s += row + values[i].ErrMsg + "\r\n";
                 }
             }

@@ -103,7 +103,7 @@ namespace SolarDisplayConfigurator
             #region Hot Fix ETH
             // set number of ETH devices. One source for each device will be allocated. A single source can be used by one IO Unit
             
-            DALNOVAN.CmdInterface.ETH.EthModuleParamHandler.EthDataSourceCount = 10 ;
+            global::DALNOVAN.CmdInterface.ETH.EthModuleParamHandler.EthDataSourceCount = 10 ;
             #endregion Hot Fix
 
 

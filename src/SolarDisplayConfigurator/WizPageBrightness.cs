@@ -181,19 +181,19 @@ namespace SolarDisplayConfigurator
             int percBrightness = (int)numericUpDownBrightness.Value;
             // The percentage is converted with the same corrections used when saving, so the test
             // shows the value that will be stored.
-            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection));
+            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection, this._intCorrection));
         }
 
         private void vistaButtonTestMinBrightness_Click(object sender, EventArgs e)
         {
             int percBrightness = (int)numericUpDownMinBrightness.Value;
-            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection));
+            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection, this._intCorrection));
         }
 
         private void vistaButtonTestMaxBrightness_Click(object sender, EventArgs e)
         {
             int percBrightness = (int)numericUpDownMaxBrightness.Value;
-            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection));
+            this.DoBrightnessTest(global::DALNOVAN.Config.Converter.BrightnessParam.PercentToBrightness(percBrightness, this._extCorrection, this._intCorrection));
         }
 
         /// <summary>

@@ -25,8 +25,8 @@ namespace DALNOVAN.CmdInterface
             if (value == null) throw new ArgumentNullException("value");
             value = value.Trim();
             bool retVal;
-            // The accepted text forms are defined by XC4UserParamHandler.DecodeBool.
-            if (XC4UserParamHandler.DecodeBool(value, out retVal))
+            // The accepted text forms are defined by XC4UserParamValues.DecodeBool.
+            if (CPU.XC4UserParamValues.DecodeBool(value, out retVal))
             {
                 _boolValue = retVal;
                 return true;
@@ -41,7 +41,7 @@ namespace DALNOVAN.CmdInterface
         private string EncodeValue(bool value)
         {
             // Produces text that DecodeValue accepts again through the same handler.
-            return XC4UserParamHandler.EncodeBool(value);
+            return CPU.XC4UserParamValues.EncodeBool(value);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace DALNOVAN.CmdInterface
             if (value == null) throw new ArgumentNullException("value");
             value = value.Trim();
             // StringValue holds the decoded form, while Value keeps the raw input text.
-            _stringValue = XC4UserParamHandler.DecodeStringEx(value);
+            _stringValue = CPU.XC4UserParamValues.DecodeStringEx(value);
             return true;
         }
     }
