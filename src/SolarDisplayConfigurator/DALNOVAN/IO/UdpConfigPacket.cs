@@ -115,7 +115,8 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                 string[] parts = keyValue.Split(new string[] { ValueDelim }, StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length != 2)
                     throw new InvalidOperationException("keyVal.Length != 2");
-                keyValuePairs.Add(parts[0].Trim(), parts[1].Trim());
+                // The response keeps its whitespace: its end marker may be "\r\n".
+                keyValuePairs.Add(parts[0].Trim(), parts[0].Trim() == RespToken ? parts[1] : parts[1].Trim());
             }
             return keyValuePairs;
         }
