@@ -91,5 +91,13 @@ namespace SafetyDisplayConfigurator.Properties
             get { return (string)this["virtualEthVer"]; }
             set { this["virtualEthVer"] = value; }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("255.255.255.255")]
+        public string broadcastAddress
+        {
+            get { return (string)this["broadcastAddress"]; }
+            set { this["broadcastAddress"] = value; }
+        }
     }
 }

@@ -68,7 +68,7 @@ namespace SolarDisplayConfigurator
                 _startPort = _usrSettings.StartComPort;
 
                 if ((_wizardData.ConfigMode == XCAConfigModeType.Brightness) ||
-                    (_wizardData.ConfigMode == XCAConfigModeType.None))
+                    (_wizardData.ConfigMode == XCAConfigModeType.Configuration))
                 {
                     _multiSelect = false;
                 }
@@ -131,7 +131,8 @@ namespace SolarDisplayConfigurator
                 AddVirtualDisplay();
                 // Auto selection runs last so a lone scanned or virtual entry is selected and the
                 // Next button reflects it.
-                AutoSelectDisplay();
+                AutoSelectDisplay(listViewDevices, _selectedDisplays, _multiSelect);
+                EnableNavBtns(true);
                 DataExporter.StoreStringList(WizardData.SER_SCANNER_LOG_FILE_PATH, _scanner.LogMsg);
             }
         }
@@ -191,31 +192,30 @@ namespace SolarDisplayConfigurator
         /// multi-select mode selects every entry not already selected; single-select mode leaves
         /// the selection as it is.
         /// </summary>
-        private void AutoSelectDisplay()
+        internal static void AutoSelectDisplay(ListView listViewDevices, List<ListViewItem> selectedDisplays, bool multiSelect)
         {
-            if ((listViewDevices.Items.Count == 1) && (_selectedDisplays.Count == 0))
+            if ((listViewDevices.Items.Count == 1) && (selectedDisplays.Count == 0))
             {
                 // auto select the only device for xml export
                 listViewDevices.Items[0].ImageIndex = 1;
-                _selectedDisplays.Add(listViewDevices.Items[0]);
+                selectedDisplays.Add(listViewDevices.Items[0]);
             }
             else
             {
-                if (_multiSelect == true)
+                if (multiSelect == true)
                 {
                     foreach (ListViewItem deviceItem in listViewDevices.Items)
                     {
-                        ListViewItem selection = _selectedDisplays.Find(
+                        ListViewItem selection = selectedDisplays.Find(
                             delegate(ListViewItem selected) { return (deviceItem == selected); });
                         if (selection == null)
                         {
                             deviceItem.ImageIndex = 1;
-                            _selectedDisplays.Add(deviceItem);
+                            selectedDisplays.Add(deviceItem);
                         }
                     }
                 }
             }
-            EnableNavBtns(true);
         }
 
         private void AddVirtualDisplay()
@@ -292,50 +292,61 @@ namespace SolarDisplayConfigurator
             ListView lv = (ListView)sender;
             // ItemActivate with MultiSelect off means exactly one item is selected here.
             ListViewItem activatedItem = lv.SelectedItems[0];
-            ListViewItem selection = _selectedDisplays.Find(
+            ToggleSelection(activatedItem, _selectedDisplays, _multiSelect);
+            EnableNavBtns(true);
+        }
+
+        internal static void ToggleSelection(ListViewItem activatedItem, List<ListViewItem> selectedDisplays, bool multiSelect)
+        {
+            ListViewItem selection = selectedDisplays.Find(
                 delegate(ListViewItem selected) { return (activatedItem == selected); });
             if (selection != null)
             {
-                _selectedDisplays.Remove(activatedItem);
+                selectedDisplays.Remove(activatedItem);
                 activatedItem.ImageIndex = 0;
             }
             else
             {
                 // In single-select mode, activating a new item clears every earlier selection and
                 // its checked icon first.
-                if (_multiSelect == false)
+                if (multiSelect == false)
                 {
-                    foreach (ListViewItem item in _selectedDisplays)
+                    foreach (ListViewItem item in selectedDisplays)
                     {
                         item.ImageIndex = 0;
                     }
-                    _selectedDisplays.Clear();
+                    selectedDisplays.Clear();
                 }
-                _selectedDisplays.Add(activatedItem);
+                selectedDisplays.Add(activatedItem);
                 activatedItem.ImageIndex = 1;
             }
-            EnableNavBtns(true);
         }
         #endregion
 
         #region AbstractWizardPage
 
+        public override bool DoNext()
+        {
+            return DoNextSearch(this, _wizardData, new Type[0]);
+        }
+
         /// <summary>
         /// Proceeds only when global parameters exist, the first display's firmware passes the
         /// version check and the display request succeeds; only then is the page chain rebuilt.
+        /// configChainHead holds the pages put in front of the Configuration chain.
         /// </summary>
-        public override bool DoNext()
+        internal static bool DoNextSearch(WizardPageBase page, WizardData wizardData, Type[] configChainHead)
         {
             bool processNext = false;
-            if (_wizardData.XC4GlobalParams != null)
+            if (wizardData.XC4GlobalParams != null)
             {
-                if (CheckDisplayVersion() == true) {
-                    switch (_wizardData.ConfigMode)
+                if (CheckDisplayVersion(wizardData) == true) {
+                    switch (wizardData.ConfigMode)
                     {
                         case XCAConfigModeType.Value:
-                        case XCAConfigModeType.None:
+                        case XCAConfigModeType.Configuration:
                         case XCAConfigModeType.Brightness:
-                            if (CommunicationHandler.DoRequestDisplay(_wizardData))
+                            if (CommunicationHandler.DoRequestDisplay(wizardData))
                             {
                                 processNext = true;
                             }
@@ -346,7 +357,7 @@ namespace SolarDisplayConfigurator
 
                     if (processNext == true)
                     {
-                        SetNextPageChain();
+                        SetNextPageChain(page, wizardData, configChainHead);
                     }
                 }
             }
@@ -367,18 +378,28 @@ namespace SolarDisplayConfigurator
         /// </summary>
         public override void UpdateWizardData()
         {
-            if (_selectedDisplays.Count > 0)
+            UpdateDisplayList(_wizardData, _selectedDisplays);
+        }
+
+        internal static void UpdateDisplayList(WizardData wizardData, List<ListViewItem> selectedDisplays)
+        {
+            if (selectedDisplays.Count > 0)
             {
                 XC4GlobalParams globalParams = null;
                 bool multipleVersions = false;
                 bool Version2 = false;
 
                 List<DisplayDevice> displayList = new List<DisplayDevice>();
-                foreach (ListViewItem item in _selectedDisplays)
+                foreach (ListViewItem item in selectedDisplays)
                 {
-                    if (item.Tag is SerialDisplay)
+                    if (item.Tag is DisplayDevice)
                     {
-                        displayList.Add(item.Tag as SerialDisplay);
+                        displayList.Add(item.Tag as DisplayDevice);
+                        // The CPU version of a manually entered display is read only on Next.
+                        if (displayList[displayList.Count - 1].VerCpu == null)
+                        {
+                            continue;
+                        }
 
                         // The global parameters of the last selected display win; the mix check
                         // above ensures they all share one version family.
@@ -396,15 +417,16 @@ namespace SolarDisplayConfigurator
 
                 if (multipleVersions && Version2)
                 {
-                    _wizardData.DisplayList = null;
+                    wizardData.DisplayList = null;
+                    wizardData.XC4GlobalParams = null;
                     MessageBox.Show("The displays have different parameter versions.\r\nOnly separate configuration is possible!",
                         _rmMessage.GetString("strAppName"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 else
                 {
-                    _wizardData.DisplayList = displayList;
-                    _wizardData.XC4GlobalParams = globalParams;
+                    wizardData.DisplayList = displayList;
+                    wizardData.XC4GlobalParams = globalParams;
                 }
             }
         }
@@ -488,7 +510,7 @@ namespace SolarDisplayConfigurator
             if (checkBoxVirtualDisplay.Checked == true)
             {
                 AddVirtualDisplay();
-                AutoSelectDisplay();
+                AutoSelectDisplay(listViewDevices, _selectedDisplays, _multiSelect);
             }
             else
             {
@@ -502,8 +524,8 @@ namespace SolarDisplayConfigurator
                 {
                     _selectedDisplays.Remove(selection);
                 }
-                EnableNavBtns(true);
             }
+            EnableNavBtns(true);
         }
 
         /// <summary>
@@ -511,15 +533,15 @@ namespace SolarDisplayConfigurator
         /// is checked against the minimum CPU version; on failure the user is shown the
         /// configurator version that fits, if one is known.
         /// </summary>
-        private bool CheckDisplayVersion()
+        private static bool CheckDisplayVersion(WizardData wizardData)
         {
-            if ((_wizardData.DisplayList[0].Detection == DispDetectionType.Virtual) ||
-                (_wizardData.DisplayList[0].Detection == DispDetectionType.Manual))
+            if ((wizardData.DisplayList[0].Detection == DispDetectionType.Virtual) ||
+                (wizardData.DisplayList[0].Detection == DispDetectionType.Manual))
             {
                 return true;
             }
 
-            DisplayDevice disp = _wizardData.DisplayList[0];
+            DisplayDevice disp = wizardData.DisplayList[0];
 
             XC4VersionChecker checker = new XC4VersionChecker(".");
             bool cpuOk = true;
@@ -543,20 +565,20 @@ namespace SolarDisplayConfigurator
             return cpuOk;
         }
 
-        private void SetNextPageChain()
+        private static void SetNextPageChain(WizardPageBase page, WizardData wizardData, Type[] configChainHead)
         {
             Type[] chainBase;
 
             string cfgDispVersion = "";
-            if (_wizardData.DisplayList.Count > 0)
+            if (wizardData.DisplayList.Count > 0)
             {
-                cfgDispVersion = _wizardData.DisplayList[0].VerCpu;
+                cfgDispVersion = wizardData.DisplayList[0].VerCpu;
             }
 
-            switch (_wizardData.ConfigMode)
+            switch (wizardData.ConfigMode)
             {
-                case XCAConfigModeType.None:
-                    chainBase = XCAChainDef.ChainPartConfiguration(cfgDispVersion);
+                case XCAConfigModeType.Configuration:
+                    chainBase = WizardApplicationContext.AppendPageChain(configChainHead, XCAChainDef.ChainPartConfiguration(cfgDispVersion));
                     break;
                 case XCAConfigModeType.Value:
                     chainBase = XCAChainDef.ChainPartValue;
@@ -572,7 +594,7 @@ namespace SolarDisplayConfigurator
             // Inserting the LED fields page needs the display definition page to be in the chain;
             // if that page is absent, InvalidOperationException is caught and the base chain is
             // kept.
-            if (_wizardData.RelayDevice != null) {
+            if (wizardData.RelayDevice != null) {
                 try {
                     chainPart = WizardApplicationContext.InsertPageChain(chainBase, new Type[] { typeof(WizPageLedFields) },
                         XCAFactory.WizPageDefineXCADisp);
@@ -584,17 +606,18 @@ namespace SolarDisplayConfigurator
             }
 
             // A display type with zero lines has no display definition page. Brightness is removed
-            // only when configurable values exist.
-            if (_wizardData.DisplayType.Lines == 0)
+            // only when no configurable values exist either (HasNoConfigurableValues is true when
+            // values exist).
+            if (wizardData.DisplayType.Lines == 0)
             {
                 chainPart = WizardApplicationContext.RemovePageFromChain(chainPart, XCAFactory.WizPageDefineXCADisp);
-                if (!_wizardData.HasNoConfigurableValues())
+                if (!wizardData.HasNoConfigurableValues())
                     chainPart = WizardApplicationContext.RemovePageFromChain(chainPart, typeof(WizPageBrightness));
             }
             // The chain is reset to null first, then the new chain is set, so no pages from an
             // earlier selection remain.
-            SetPageChain(null, 0, PrevPage);
-            SetPageChain(chainPart, 0, PrevPage);
+            page.SetPageChain(null, 0, page.PrevPage, null);
+            page.SetPageChain(chainPart, 0, page.PrevPage, null);
         }
 
         protected override void Dispose(bool disposing)

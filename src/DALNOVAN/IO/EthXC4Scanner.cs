@@ -223,7 +223,7 @@ namespace DALNOVAN.IO
             //send request
             using (UdpClient udpClient = new UdpClient(localEndPoint))
             {
-                IPEndPoint broadCast = new IPEndPoint(IPAddress.Broadcast, _txPort);
+                IPEndPoint broadCast = new IPEndPoint(IPAddress.Parse(SafetyDisplayConfigurator.Properties.Settings.Default.broadcastAddress), _txPort);
                 IPEndPoint recvEndPoint = new IPEndPoint(IPAddress.Any, 0);
 
                 while (tries < Retry)

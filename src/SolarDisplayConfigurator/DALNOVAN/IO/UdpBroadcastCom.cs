@@ -180,7 +180,7 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
             if (_readThread != null)
                 return false;
 
-            _broadcastEndPoint = new IPEndPoint(IPAddress.Broadcast, TxPort);
+            _broadcastEndPoint = new IPEndPoint(IPAddress.Parse(SafetyDisplayConfigurator.Properties.Settings.Default.broadcastAddress), TxPort);
 
             // One client per active interface, so every broadcast leaves on each network the host
             // is attached to.
