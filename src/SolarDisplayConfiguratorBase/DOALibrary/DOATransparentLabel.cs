@@ -46,11 +46,12 @@ namespace SolarDisplayConfiguratorBase.DOALibrary
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            if (Parent != null)
-            {
-                using (Brush parentBrush = new SolidBrush(Parent.BackColor))
-                    e.Graphics.FillRectangle(parentBrush, ClientRectangle);
-            }
+            // The first ancestor with an opaque colour is what shows through.
+            Control behind = Parent;
+            while (behind != null && behind.BackColor.A < 255)
+                behind = behind.Parent;
+            using (Brush parentBrush = new SolidBrush(behind != null ? behind.BackColor : SystemColors.Control))
+                e.Graphics.FillRectangle(parentBrush, ClientRectangle);
         }
 
         protected override void OnPaint(PaintEventArgs e)
