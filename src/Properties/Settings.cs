@@ -12,7 +12,7 @@ namespace SafetyDisplayConfigurator.Properties
             get { return defaultInstance; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("default")]
         public string configOption
         {
@@ -20,7 +20,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["configOption"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool multiEthDisp
         {
@@ -28,7 +28,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["multiEthDisp"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool multiSerDisp
         {
@@ -36,7 +36,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["multiSerDisp"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool disableUdpConfig
         {
@@ -44,7 +44,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["disableUdpConfig"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool autoCloseApp
         {
@@ -52,7 +52,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["autoCloseApp"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("1")]
         public double brightnessCorrection
         {
@@ -60,7 +60,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["brightnessCorrection"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("9600")]
         public int baudrateCOMA
         {
@@ -68,7 +68,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["baudrateCOMA"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int timeOffset
         {
@@ -76,7 +76,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["timeOffset"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("2.05.01")]
         public string virtualCpuVer
         {
@@ -84,7 +84,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["virtualCpuVer"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("3.0.5")]
         public string virtualEthVer
         {
@@ -92,7 +92,7 @@ namespace SafetyDisplayConfigurator.Properties
             set { this["virtualEthVer"] = value; }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("255.255.255.255")]
         public string broadcastAddress
         {
