@@ -8,6 +8,7 @@ using SafetyDisplayConfigurator.Communication;
 using SafetyDisplayConfigurator.DALNOVAN.IO;
 using DALNOVAN.IO;
 using DALNOVAN.AppData;
+using DALNOVAN.Config.Converter;
 
 namespace SolarDisplayConfigurator
 {
@@ -257,7 +258,7 @@ namespace SolarDisplayConfigurator
         private void buttonAddIpAddress_Click(object sender, EventArgs e)
         {
             string ipAdr = textBoxIpAddress.Text;
-            if (ResponseParserTools.ParseIPAddr(ipAdr) == false)
+            if (CmdParser.ParseIpAddress(ipAdr) == false)
             {
                 ShowError(_rmMessage.GetString("strErrIpAddressInvalid"));
             }
