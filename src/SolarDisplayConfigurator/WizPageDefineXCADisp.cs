@@ -125,8 +125,8 @@ namespace SolarDisplayConfigurator
                         _comboVarType[i].SelectedItem = item;
                 }
 
-                // A source this option does not offer leaves the box empty; the line keeps the
-                // source read from the display.
+                // A source this option does not offer leaves the box empty, and the page is not left
+                // until one is chosen.
                 _comboSource[i].SelectedIndex = -1;
                 foreach (XCSelectBoxItem item in _comboSource[i].Items)
                 {
@@ -160,7 +160,8 @@ namespace SolarDisplayConfigurator
             _comboSource.Clear();
             _textValue.Clear();
 
-            tableLines.RowCount = lines;
+            // One row more than lines: the empty last row takes the space left below.
+            tableLines.RowCount = lines + 1;
             for (int i = 0; i < lines; i++)
             {
                 Label labelLine = new Label();
@@ -208,13 +209,13 @@ namespace SolarDisplayConfigurator
 
         private int GetSource(int line)
         {
-            XCSelectBoxItem item = _comboSource[line].SelectedItem as XCSelectBoxItem;
-            return item != null ? item.Value : _wizardData.DisplayType.GetVariable(line).Source;
+            // Read once ValidateInput has found a source chosen on the line.
+            return ((XCSelectBoxItem)_comboSource[line].SelectedItem).Value;
         }
 
         /// <summary>
         /// Checks the lines in order and stops at the first error: a variable used on two lines
-        /// (not in Value mode, where types are locked), then the line's value.
+        /// (not in Value mode, where types are locked), a line without source, then the line's value.
         /// </summary>
         private bool ValidateInput(out string err, out Control errControl)
         {
@@ -229,6 +230,15 @@ namespace SolarDisplayConfigurator
             {
                 errControl = _comboVarType[i];
                 if (_wizardData.ConfigMode != XCAConfigModeType.Value && !_validator.ValidateLineVariable(varLine, i))
+                {
+                    err = _rmMessage.GetString("strErrUserDisplay");
+                    return false;
+                }
+
+                // A source read from the display that this option does not offer (empty box) is
+                // one its converter refuses.
+                errControl = _comboSource[i];
+                if (_comboSource[i].SelectedItem == null)
                 {
                     err = _rmMessage.GetString("strErrUserDisplay");
                     return false;
@@ -288,7 +298,8 @@ namespace SolarDisplayConfigurator
             // 
             labelTitle.AutoSize = true;
             labelTitle.Dock = DockStyle.Top;
-            labelTitle.Padding = new Padding(0, 0, 0, 10);
+            labelTitle.Font = new System.Drawing.Font(Font.FontFamily, 10f, System.Drawing.FontStyle.Bold);
+            labelTitle.Padding = new Padding(20, 20, 0, 15);
             labelTitle.Name = "labelTitle";
             // 
             // tableLines
@@ -296,6 +307,7 @@ namespace SolarDisplayConfigurator
             tableLines.AutoScroll = true;
             tableLines.ColumnCount = 4;
             tableLines.Dock = DockStyle.Fill;
+            tableLines.Padding = new Padding(17, 0, 0, 0);
             tableLines.Name = "tableLines";
             // 
             // panelPage

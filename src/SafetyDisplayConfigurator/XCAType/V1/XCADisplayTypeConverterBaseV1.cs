@@ -220,8 +220,9 @@ namespace SafetyDisplayConfigurator.XCAType.V1
 
                 int[] dotdigits = new int[0];
                 int minDigits = 1;
-                if (dispVar.VarType == XCAVariableType.AccDateShort || dispVar.VarType == XCAVariableType.AccDateLong
-                    || dispVar.VarType == XCAVariableType.AccDateUltraShort)
+                // An empty date takes the path below: the line stays unset (no text, 0x80000000).
+                if (data != "" && (dispVar.VarType == XCAVariableType.AccDateShort || dispVar.VarType == XCAVariableType.AccDateLong
+                    || dispVar.VarType == XCAVariableType.AccDateUltraShort))
                 {
                     // Throws when the line is too short for the date format, before any parameter
                     // is changed.

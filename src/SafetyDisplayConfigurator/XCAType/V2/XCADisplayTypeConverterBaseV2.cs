@@ -229,8 +229,9 @@ namespace SafetyDisplayConfigurator.XCAType.V2
 
                 int[] dotdigits = new int[0];
                 int minDigits = 1;
-                if (dispVar.VarType == XCAVariableType.AccDateShort || dispVar.VarType == XCAVariableType.AccDateLong
-                    || dispVar.VarType == XCAVariableType.AccDateUltraShort)
+                // An empty date takes the path below: the line stays unset (no text, 0x80000000).
+                if (data != "" && (dispVar.VarType == XCAVariableType.AccDateShort || dispVar.VarType == XCAVariableType.AccDateLong
+                    || dispVar.VarType == XCAVariableType.AccDateUltraShort))
                 {
                     // Dates are stored as a number with dot positions, so the no-data text is
                     // cleared and the date goes in as the value.
