@@ -331,9 +331,11 @@ namespace DALNOVAN.IO
             if (buffer != null)
             {
                 this._delay = delay;
-                // Reset before the write starts, so a Read returning after this point counts as a
-                // reply to this command.
+                // Reset and unlocked before the write starts, so a Read returning after this point
+                // counts as a reply to this command, even one that arrives before the write has
+                // completed.
                 this._rxDataEvent.Reset();
+                this._lockRxEvent.Reset();
                 this.WriteAsync(buffer, delay);
             }
             else
@@ -359,10 +361,6 @@ namespace DALNOVAN.IO
             try
             {
                 caller.EndInvoke(ar);
-                // Any bytes received during the write are discarded, and receiving is unlocked
-                // only after that.
-                this._rxData.Remove(0, this._rxData.Length);
-                this._lockRxEvent.Reset();
                 
                 // When data arrives in time, this thread does nothing more; ReadThread advances
                 // the sequence once it detects the end of the telegram.
