@@ -57,6 +57,9 @@ namespace SolarDisplayConfigurator.Tests
             Button(page, "buttonCancel").PerformClick();
             Assert.True(TestSupport.PumpUntil(() => ended, 5000));
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WizardPageBase);
+            // Closed pages dispose the shared logo and About dialog: later tests must not paint them.
+            WizardPageBase.Logo = null;
+            WizardPageBase.AboutDialog = null;
         }
 
         [Fact]
