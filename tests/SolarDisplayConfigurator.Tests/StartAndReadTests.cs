@@ -21,8 +21,17 @@ namespace SolarDisplayConfigurator.Tests
     /// Start of the wizard, the mode and interface pages, and the read of the (virtual) display on
     /// Next of the serial search page.
     /// </summary>
-    public class StartAndReadTests
+    public class StartAndReadTests : IDisposable
     {
+        /// <summary>
+        /// A closed page disposes the shared logo and About dialog: later tests must not paint them.
+        /// </summary>
+        public void Dispose()
+        {
+            WizardPageBase.Logo = null;
+            WizardPageBase.AboutDialog = null;
+        }
+
         [Fact]
         public void StartShowsModePageWithTitleInfoHelpAndCancelEndsTheWizard()
         {
@@ -57,9 +66,6 @@ namespace SolarDisplayConfigurator.Tests
             Button(page, "buttonCancel").PerformClick();
             Assert.True(TestSupport.PumpUntil(() => ended, 5000));
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WizardPageBase);
-            // Closed pages dispose the shared logo and About dialog: later tests must not paint them.
-            WizardPageBase.Logo = null;
-            WizardPageBase.AboutDialog = null;
         }
 
         [Fact]
