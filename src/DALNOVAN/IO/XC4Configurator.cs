@@ -366,8 +366,8 @@ namespace DALNOVAN.IO
                     if (this._ethConfigurator.Start(this.ConfigMode) == false)
                     {
                         // Eth always moves to Finish next, so a failed start here ends the run
-                        // with StartFailed.
-                        this._configResult = XC4ConfigResult.StartFailed;
+                        // with StartFailed, unless the CPU part has already failed.
+                        this.SetConfigResult(XC4ConfigResult.StartFailed);
                         DoConfig();
                         return;
                     }
