@@ -17,11 +17,12 @@ namespace SolarDisplayConfigurator.Tests
     {
         /// <summary>
         /// Runs the action and answers every modal message box it opens with the given button
-        /// (found by its text, e.g. "OK", "Retry", "Cancel"); returns the texts the boxes showed.
+        /// (found by its text, e.g. "OK", "Retry", "Cancel"); returns the texts the boxes showed
+        /// (collected in the given list, if any, while the action runs).
         /// </summary>
-        public static List<string> AnswerMessageBoxes(Action action, string button = "OK")
+        public static List<string> AnswerMessageBoxes(Action action, string button = "OK", List<string> texts = null)
         {
-            var texts = new List<string>();
+            texts = texts ?? new List<string>();
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {

@@ -218,14 +218,13 @@ namespace SolarDisplayConfigurator.Tests
         private static List<string> Transmit(WizardData wd, string button, List<string> progress = null)
         {
             WizardPageBase.ResManagerMessage = Program.RmMessage;
-            var boxes = new HashSet<Form>();
+            var answered = new List<string>();
             using (var page = new WizPageConfiguration(wd, "Configuration"))
             using (var watch = new Timer { Interval = 10 })
             {
                 Label label = TestSupport.AllControls(page).OfType<Label>().First(l => l.Name == "labelProgress");
                 watch.Tick += (s, e) =>
                 {
-                    boxes.UnionWith(Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")));
                     if (progress != null && label.Visible)
                         progress.Add(label.Text);
                 };
@@ -234,8 +233,9 @@ namespace SolarDisplayConfigurator.Tests
                 return TestSupport.AnswerMessageBoxes(() =>
                 {
                     page.DoNext();
-                    Assert.True(TestSupport.PumpUntil(() => boxes.Count > 0 && !boxes.Any(b => b.Visible), 30000));
-                }, button);
+                    Assert.True(TestSupport.PumpUntil(() => answered.Count > 0
+                        && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name.Contains("MessageBox")), 30000));
+                }, button, answered);
             }
         }
 
