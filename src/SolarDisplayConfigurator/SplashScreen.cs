@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SolarDisplayConfiguratorBase;
 
 namespace SolarDisplayConfigurator
 {
@@ -35,7 +34,8 @@ namespace SolarDisplayConfigurator
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Font = new Font(FontFamily.GenericSansSerif, 14f),
-                Text = WizardPageBase.Title
+                // Program sets WizardPageBase.Title only after the splash is up.
+                Text = "Pelmeto " + Program.RmMessage.GetString("strAppName")
             };
             _splash.Controls.Add(text);
             _splash.Show();
