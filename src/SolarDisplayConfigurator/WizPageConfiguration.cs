@@ -350,7 +350,18 @@ namespace SolarDisplayConfigurator
             // transfer on top of this one.
             EnableControls(enable: false);
             CreateConfigurator(_wizardData.DisplayList[_currentDisplayIndex]);
-            InitConfigurator();
+            try
+            {
+                InitConfigurator();
+            }
+            catch (InvalidOperationException ex)
+            {
+                // The settings classes refuse a definition the option cannot build; nothing is
+                // sent and the user can go back and change the lines.
+                EnableControls(enable: true);
+                MessageBox.Show(_rmMessage.GetString("strErrUserDisplay") + "\r\n" + ex.Message, _rmMessage.GetString("strAppName"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return true;
+            }
             StartTimer();
 
             // Start configuration process in thread pool and return control immediately.

@@ -380,14 +380,18 @@ namespace SolarDisplayConfiguratorBase
         {
             // Tries the help file named for the current UI language first and falls back to the
             // English one when it is not present.
-            var scriptFile = Application.StartupPath + "\\" + GetLocalizedHelpFile();
+            var scriptFile = Path.Combine(Application.StartupPath, GetLocalizedHelpFile());
 
             if (!File.Exists(scriptFile))
-                scriptFile = Application.StartupPath + "\\" + GetDefaultHelpFile();
+                scriptFile = Path.Combine(Application.StartupPath, GetDefaultHelpFile());
 
             try
             {
-                Process.Start(scriptFile);
+                // Mono does not hand a document to the desktop's viewer; on Linux xdg-open does.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", "\"" + scriptFile + "\"");
+                else
+                    Process.Start(scriptFile);
             }
             catch (Win32Exception)
             {

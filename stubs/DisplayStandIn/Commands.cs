@@ -1,7 +1,7 @@
 // Stand-in for the XCA display (XC4 CPU board + Ethernet module), for tests and tries on this
 // machine; not the device's firmware.
 //
-// The two command languages, as the program speaks them (see notes/protocol.md). A telegram is one
+// The two command languages, as the program speaks them (see the README's stand-in section). A telegram is one
 // line; the answer is the output lines (each ending in CR LF) and then the end marker:
 //   CPU board (TCP tunnel port, UDP CPU config port):
 //     echo off: output, then 0x04.  echo on: the command line echoed, CR LF, output, then "?:".

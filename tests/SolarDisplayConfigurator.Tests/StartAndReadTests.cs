@@ -59,7 +59,11 @@ namespace SolarDisplayConfigurator.Tests
             closeAbout.Dispose();
             Assert.Equal(page.Text, aboutTitle);
 
+            // With no viewer (xdg-open out of reach) Help names the file it could not open.
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", "");
             List<string> boxes = TestSupport.AnswerMessageBoxes(() => Button(page, "buttonHelp").PerformClick());
+            Environment.SetEnvironmentVariable("PATH", path);
             string errOpenFile = Program.RmMessage.GetString("strErrOpenFile");
             Assert.Contains(boxes, b => b.Contains(errOpenFile.Substring(0, errOpenFile.IndexOf("{0}"))));
 

@@ -11,6 +11,7 @@ using DALNOVAN.Config.Converter;
 using DALNOVAN.IO;
 using SafetyDisplayConfigurator;
 using SafetyDisplayConfigurator.Communication;
+using SafetyDisplayConfigurator.XCAType;
 using SolarDisplayConfiguratorBase;
 using Xunit;
 using Settings = SafetyDisplayConfigurator.Properties.Settings;
@@ -153,6 +154,54 @@ namespace SolarDisplayConfigurator.Tests
             finally
             {
                 Settings.Default.broadcastAddress = oldAddress;
+            }
+        }
+
+        /// <summary>
+        /// ExtReset has no S0 counter left for a variable line beside counter input 2: Next on the
+        /// last page shows the settings classes' refusal, keeps the page usable and sends nothing.
+        /// The option is read once per process, so the run has an application domain of its own.
+        /// </summary>
+        [Fact]
+        public void DefinitionTheOptionCannotBuildIsRefusedOnTheLastPageAndNothingIsSent()
+        {
+            AppDomain domain = AppDomain.CreateDomain("ExtReset", null, new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile
+            });
+            try
+            {
+                domain.DoCallBack(TransmitUnderExtReset);
+                string text = Assert.Single((List<string>)domain.GetData("texts"));
+                Assert.Contains(Program.RmMessage.GetString("strErrUserDisplay") + "\r\nNot enough S0 resources!", text);
+                Assert.True((bool)domain.GetData("nextEnabled"));
+                Assert.False((bool)domain.GetData("sent"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void TransmitUnderExtReset()
+        {
+            Settings.Default.configOption = "ExtReset";
+            WizardPageBase.ResManagerMessage = Program.RmMessage;
+            WizardData.CreateBaseAppDataPath();
+            WizardData wd = Read(XCAConfigModeType.Configuration, new WizardData { DispInterface = DisplayInterfaceType.RS232 }.VirtualDisplay);
+            File.Delete(WizardData.CONFIG_FILE_CPU_PATH);
+            wd.DisplayType = new XCADisplayType(2);
+            wd.DisplayType.AddVariable(XCAVariableType.AccFreeDays, 4, 0, 0);
+            wd.DisplayType.AddVariable(XCAVariableType.LostWorkDays, 4, 1, 2);
+            wd.DisplayData.Add(0, "12");
+            wd.DisplayData.Add(1, "34");
+            using (var page = new WizPageConfiguration(wd, "Configuration"))
+            {
+                page.Show();
+                AppDomain.CurrentDomain.SetData("texts", TestSupport.AnswerMessageBoxes(() => Assert.False(page.DoNext())));
+                AppDomain.CurrentDomain.SetData("nextEnabled", TestSupport.AllControls(page).OfType<Button>().Single(b => b.Name == "buttonNext").Enabled);
+                AppDomain.CurrentDomain.SetData("sent", File.Exists(WizardData.CONFIG_FILE_CPU_PATH));
             }
         }
 
