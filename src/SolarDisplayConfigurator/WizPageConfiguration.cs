@@ -357,7 +357,8 @@ namespace SolarDisplayConfigurator
             catch (InvalidOperationException ex)
             {
                 // The settings classes refuse a definition the option cannot build; nothing is
-                // sent and the user can go back and change the lines.
+                // sent and the user can go back and change the lines. True, so that no caller
+                // takes it for the end of the run.
                 EnableControls(enable: true);
                 MessageBox.Show(_rmMessage.GetString("strErrUserDisplay") + "\r\n" + ex.Message, _rmMessage.GetString("strAppName"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return true;
