@@ -55,19 +55,19 @@ namespace SolarDisplayConfigurator.Tests
                 about.Close();
             };
             closeAbout.Start();
-            Button(page, "buttonInfo").PerformClick();
+            TestSupport.Button(page, "buttonInfo").PerformClick();
             closeAbout.Dispose();
             Assert.Equal(page.Text, aboutTitle);
 
             // With no viewer (xdg-open out of reach) Help names the file it could not open.
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", "");
-            List<string> boxes = TestSupport.AnswerMessageBoxes(() => Button(page, "buttonHelp").PerformClick());
+            List<string> boxes = TestSupport.AnswerMessageBoxes(() => TestSupport.Button(page, "buttonHelp").PerformClick());
             Environment.SetEnvironmentVariable("PATH", path);
             string errOpenFile = Program.RmMessage.GetString("strErrOpenFile");
             Assert.Contains(boxes, b => b.Contains(errOpenFile.Substring(0, errOpenFile.IndexOf("{0}"))));
 
-            Button(page, "buttonCancel").PerformClick();
+            TestSupport.Button(page, "buttonCancel").PerformClick();
             Assert.True(TestSupport.PumpUntil(() => ended, 5000));
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WizardPageBase);
         }
@@ -94,16 +94,16 @@ namespace SolarDisplayConfigurator.Tests
             try
             {
                 Assert.True(TestSupport.PumpUntil(() => modePage.IsPageValid));
-                Assert.False(Button(modePage, "buttonNext").Enabled);
+                Assert.False(TestSupport.Button(modePage, "buttonNext").Enabled);
 
                 RadioButton brightness = TestSupport.AllControls(modePage).OfType<RadioButton>().Single(r => r.Text == "Brightness");
                 brightness.Checked = true;
-                Assert.True(Button(modePage, "buttonNext").Enabled);
-                Button(modePage, "buttonNext").PerformClick();
+                Assert.True(TestSupport.Button(modePage, "buttonNext").Enabled);
+                TestSupport.Button(modePage, "buttonNext").PerformClick();
                 Assert.Equal(XCAConfigModeType.Brightness, data.ConfigMode);
                 Assert.True(TestSupport.PumpUntil(() => interfacePage.IsPageValid && !modePage.Visible));
 
-                Button(interfacePage, "buttonBack").PerformClick();
+                TestSupport.Button(interfacePage, "buttonBack").PerformClick();
                 Assert.True(TestSupport.PumpUntil(() => modePage.IsPageValid && !interfacePage.Visible));
                 Assert.True(brightness.Checked);
             }
@@ -238,11 +238,6 @@ namespace SolarDisplayConfigurator.Tests
         private static string SourceDir([CallerFilePath] string file = "")
         {
             return Path.GetDirectoryName(file);
-        }
-
-        private static Button Button(Form page, string name)
-        {
-            return (Button)TestSupport.AllControls(page).Single(c => c.Name == name);
         }
     }
 }

@@ -52,6 +52,11 @@ namespace SolarDisplayConfigurator.Tests
             return texts;
         }
 
+        public static Button Button(Form page, string name)
+        {
+            return (Button)AllControls(page).Single(c => c.Name == name);
+        }
+
         public static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)

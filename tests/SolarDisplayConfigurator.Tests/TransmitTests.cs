@@ -200,7 +200,7 @@ namespace SolarDisplayConfigurator.Tests
             {
                 page.Show();
                 AppDomain.CurrentDomain.SetData("texts", TestSupport.AnswerMessageBoxes(() => Assert.False(page.DoNext())));
-                AppDomain.CurrentDomain.SetData("nextEnabled", TestSupport.AllControls(page).OfType<Button>().Single(b => b.Name == "buttonNext").Enabled);
+                AppDomain.CurrentDomain.SetData("nextEnabled", TestSupport.Button(page, "buttonNext").Enabled);
                 AppDomain.CurrentDomain.SetData("sent", File.Exists(WizardData.CONFIG_FILE_CPU_PATH));
             }
         }
