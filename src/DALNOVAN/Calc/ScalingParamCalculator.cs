@@ -65,11 +65,14 @@ namespace DALNOVAN.Calc
 
     public bool AutoScale(double targetScaleFactor, bool upscale)
     {
+      if (Math.Abs(targetScaleFactor) > (double)Int32.MaxValue)
+        return false;
+
       while(!Scale(targetScaleFactor, _maxRelErr, _minRelErr, upscale))
       {
-        // Each failed pass sets both bounds to ten times the current minimum, so the tolerance
-        // grows tenfold per pass. The loop ends only when Scale succeeds.
-        SetReletiveErrRange(_minRelErr * 10.0, _minRelErr * 10.0);
+        // Each failed pass widens both bounds tenfold, keeping their ratio. The loop ends only
+        // when Scale succeeds.
+        SetReletiveErrRange(_maxRelErr * 10.0, _minRelErr * 10.0);
       }
 
       return _roundedCalcedScaleFactor != 0; 
@@ -113,8 +116,8 @@ namespace DALNOVAN.Calc
           workShift.Add(shift);
         }
 
-        // The first shift within the tighter bound ends the search. The choice is then made among
-        // the candidates gathered so far.
+        // A shift within the tighter bound ends the search if a candidate gathered so far has the
+        // wanted sign; otherwise the search goes on with the next shift.
         if(Math.Abs(relErr) <= minRelErr)
         {
           Int32 optimumListIndex = -1;
@@ -147,7 +150,7 @@ namespace DALNOVAN.Calc
             return true;
           }
           else
-            return false;
+            continue;
           
         }
       }
