@@ -32,18 +32,15 @@ namespace DALNOVAN.CmdInterface
         {
             if (value == null) throw new ArgumentNullException("value");
             value = value.Trim();
+            int val;
             try
             {
 
-                int val;
 
                 // A "0x" prefix selects hex, e.g. "0x1F" gives 31. Anything else is parsed as
                 // decimal, so "1F" fails.
                 int @base = (value.IndexOf("0x") == 0) ? 16 : 10;
                 val = Convert.ToInt32(value, @base);
-                // _intValue is updated before the range check, so an out-of-range value stays in
-                // IntValue even though Value keeps the old text.
-                _intValue = val;
             }
             catch (ArgumentException)
             {
@@ -61,17 +58,18 @@ namespace DALNOVAN.CmdInterface
                 return false;
             }
 
-            if (_intValue < MinVal)
+            if (val < MinVal)
             {
                 this.Error = "Value < MinVal";
                 return false;
             }
-            else if (_intValue > MaxVal)
+            else if (val > MaxVal)
             {
                 this.Error = "Value > MaxVal";
                 return false;
             }
 
+            _intValue = val;
             return true;
         }
 
