@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DALNOVAN.CmdInterface;
 using DALNOVAN.Evaluation;
 using SafetyDisplayConfigurator;
@@ -85,6 +86,19 @@ namespace SolarDisplayConfigurator.Tests
             Assert.True(parser.ParseCpuVer("Pelmeto DALNOVAN 1.03.20 Mar 05 2014"));
             Assert.Equal("1.03.20", parser.VersionCpu);
             Assert.False(new XC4VersionParser().ParseCpuVer("Unknown device"));
+
+            // The date code reads the same whatever the machine's date order.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.True(parser.ParseCpuVer("Pelmeto DALNOVAN 2.05.01 Mar 13 2014"));
+                Assert.Equal(new DateTime(2014, 3, 13), parser.DateCodeCpuDT);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

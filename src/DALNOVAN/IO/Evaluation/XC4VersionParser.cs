@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace DALNOVAN.Evaluation
 {
@@ -124,9 +125,9 @@ namespace DALNOVAN.Evaluation
                 // known month token.
                 if (month > 0)
                 {
-                    // Builds day/month/year, for example "Mar 5 2014" gives "5/3/2014"; TryParse
-                    // uses the current culture, so the result depends on the machine's date order.
-                    ret = DateTime.TryParse(dateCode[1] + "/" + month.ToString() + "/" + dateCode[2], out _dtDateCodeCpu);
+                    // Builds month/day/year, for example "Mar 5 2014" gives "3/5/2014"; TryParse
+                    // uses the invariant culture, so the result does not depend on the machine's date order.
+                    ret = DateTime.TryParse(month.ToString(CultureInfo.InvariantCulture) + "/" + dateCode[1] + "/" + dateCode[2], CultureInfo.InvariantCulture, DateTimeStyles.None, out _dtDateCodeCpu);
 
                     // DateCodeCpu is set even when the date fails to parse, but the method still
                     // returns false.
