@@ -340,6 +340,8 @@ namespace DALNOVAN.IO
             {
                 // Any exception from EndWrite, the response handler or the next step lands here.
                 AbortTransmission();
+                if (_inProgress)
+                    OnEot(new ComChannelEotResultEventArgs(ComEotResult.TransmissionAborted));
             }
         }
         #endregion Write Helpers
