@@ -464,6 +464,7 @@ namespace DALNOVAN.IO
       if (e.Result != ComEotResult.Success)
       {
         LogMsg.Add(String.Format("ComPort Transmission Error {0}", e.Result));
+        StopRxTimeout();
         SkipComPort();
         ContinueScanEx();
         return;
