@@ -38,6 +38,7 @@ namespace DALNOVAN.IO
         /// has been written so its response is collected.
         /// </summary>
         private ManualResetEvent _lockRxEvent = new ManualResetEvent(true);
+        private readonly object _rxSync = new object();
         private bool _disposed = false;
         private TcpClient _tcpClient = null;
         private NetworkStream _netStream = null;
@@ -99,6 +100,7 @@ namespace DALNOVAN.IO
         {
             if (!this._disposed && disposing)
             {
+                this._disposed = true;
                 this._arWriteAsync = null;
                 if (this._netStream != null)
                 {
@@ -110,10 +112,9 @@ namespace DALNOVAN.IO
                     this._tcpClient.Close();
                     this._tcpClient = null;
                 }
-                this._disposed = true;
-
-                if (this._readThread != null)
-                    this._readThread.Abort();
+                Thread readThread = this._readThread;
+                if (readThread != null)
+                    readThread.Abort();
             }
         }
 
@@ -355,6 +356,19 @@ namespace DALNOVAN.IO
             }
         }
 
+        private bool ClaimRxTimeout()
+        {
+            // Uses the same lock as the read thread's check, so a late reply and a timeout never
+            // both continue the sequence.
+            lock (this._rxSync)
+            {
+                if (this._rxDataEvent.WaitOne(0))
+                    return false;
+                this._lockRxEvent.Set();
+                return true;
+            }
+        }
+
         private void WriteAsyncDone(IAsyncResult ar)
         {
             Action<byte[], int, int> caller = (Action<byte[], int, int>)ar.AsyncState;
@@ -364,7 +378,7 @@ namespace DALNOVAN.IO
                 
                 // When data arrives in time, this thread does nothing more; ReadThread advances
                 // the sequence once it detects the end of the telegram.
-                if (!_rxDataEvent.WaitOne(RxContinueTout))
+                if (!_rxDataEvent.WaitOne(RxContinueTout) && this.ClaimRxTimeout())
                 {
                     OnReportError(new ComChannelErrorEventArgs(ComError.RxTimeOut, _cmd));
                    // After a timeout the next command is sent without a response, so a command
@@ -393,9 +407,13 @@ namespace DALNOVAN.IO
                 while (true)
                 {
                     int nrOfBytes = this._netStream.Read(this._rxBuf, 0, this._rxBuf.Length);
-                    // Set even for a zero-byte read, so a waiting WriteAsyncDone returns at once
-                    // instead of timing out.
-                    _rxDataEvent.Set();
+                    // Set only for bytes that are kept, or for a zero-byte read, so a waiting
+                    // WriteAsyncDone returns at once instead of timing out.
+                    lock (this._rxSync)
+                    {
+                        if (nrOfBytes == 0 || !this._lockRxEvent.WaitOne(0))
+                            _rxDataEvent.Set();
+                    }
 
                     // Zero bytes mean the remote side has closed; Failed is raised and the channel
                     // closed, and the next Read on the disposed stream ends the loop through an
@@ -449,7 +467,8 @@ namespace DALNOVAN.IO
             catch (IOException caught)
             {
                 SocketException socketCaught = caught.InnerException as SocketException;
-                this.OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
+                if (!this._disposed)
+                    this.OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
                 this._readThread = null;
                 this.Close();
             }
