@@ -344,6 +344,7 @@ namespace DALNOVAN.IO
                     return;
 
                 case ConfigState.Finish:
+                    this._curConfigurator = null;
                     this.OnConfigFinished();
                     return;
 
