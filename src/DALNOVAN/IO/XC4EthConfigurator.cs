@@ -245,7 +245,7 @@ namespace DALNOVAN.IO
 
         private void DoConfig()
         {
-            // Unlike the CPU version, _responseValid is not cleared for SaveOn and Terminate;
+            // _responseValid is cleared for SaveOn but not for Terminate;
             // ResponseReceived sets it for those states.
             if (_configState == ConfigState.Config)
             {
@@ -255,6 +255,7 @@ namespace DALNOVAN.IO
             }
             else if (_configState == ConfigState.SaveOn)
             {
+                _responseValid = false;
                 XC4EthSaveOn();
                 _comChannel.StartTransmission();
             }
