@@ -78,11 +78,11 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU
 
             // add offset to time
             int offset = (int)SafetyDisplayConfigurator.Properties.Settings.Default.timeOffset;
-            // With a given time, each Generate call adds the offset again to the stored value.
-            _time = _time + new TimeSpan(0, 0, offset);
+            // The offset is applied to a copy, so the stored time keeps its value.
+            DateTime sendTime = _time + new TimeSpan(0, 0, offset);
 
 
-            XC4UserParamBuilder.SetTime(XC4CpuCmdList.FormatTime(_time), cmdList);
+            XC4UserParamBuilder.SetTime(XC4CpuCmdList.FormatTime(sendTime), cmdList);
 
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(cmdList, Delay));
         }
