@@ -78,11 +78,11 @@ namespace DALNOVAN.Settings.Calc
 
         public bool AutoScale(double targetScaleFactor, bool upscale)
         {
-            // Each retry sets both limits to ten times the previous minimum, so the window becomes
-            // a single value that grows tenfold; the loop never ends if Scale keeps failing.
+            // Each retry widens both limits tenfold, keeping their ratio; the loop never ends if
+            // Scale keeps failing.
             while (Scale(targetScaleFactor, _maxRelErr, _minRelErr, upscale) == false)
             {
-                SetReletiveErrRange(_minRelErr * 10, _minRelErr * 10);
+                SetReletiveErrRange(_maxRelErr * 10, _minRelErr * 10);
             }
 
             // True unless the last factor tried rounded to 0, for example because the target is 0.
@@ -169,7 +169,7 @@ namespace DALNOVAN.Settings.Calc
                         _shiftNum = shiftNums[index];
                         return true;
                     }
-                    return false;
+                    continue;
                 }
             }
 
