@@ -23,7 +23,7 @@ namespace SafetyDisplayConfigurator
     {
       // Reports false when the variable on the given line also appears on another line. None may
       // repeat freely.
-      for (int i = 0; i < varLine.Length - 1; i++)
+      for (int i = 0; i < varLine.Length; i++)
       {
         if (i != line && varLine[line] == varLine[i] && varLine[line] != XCAVariableType.None)
           return false;
