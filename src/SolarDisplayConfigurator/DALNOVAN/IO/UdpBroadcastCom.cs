@@ -92,6 +92,7 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
         }
         private List<UdpInfo> _udpCom = new List<UdpInfo>();
         private object _lockUdpCom = new object();
+        private object _lockRxStep = new object();
         #endregion
 
         //ctor
@@ -124,10 +125,10 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                         info.closed = true;
                         info.client.Close();
                     }
+                    _udpCom.Clear();
                 }
 
                 _disposed = true;
-                _udpCom.Clear();
                 if(_readThread != null)
                     _readThread.Abort();
             }
@@ -373,15 +374,22 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                 // thread.
                 if (!_rxDataEvent.WaitOne(RxContinueTout))
                 {
+                    lock (_lockRxStep)
+                    {
+                        if (_rxDataEvent.WaitOne(0))
+                            return;
+                        _lockRxEvent.Set();
+                    }
                     OnReportError(new ComChannelErrorEventArgs(ComError.RxTimeOut, _cmd));
                     ContinueTransmission();
                 }
             }
             catch(Exception)
             {
-                // A failed send only releases the wait; no error or Eot is raised, and no further
-                // command is queued from here.
+                // A failed send releases the wait and ends the transmission with a failed Eot; no
+                // further command is queued from here.
                 _writeDoneEvent.Set();
+                OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
             }
 
         }
@@ -422,11 +430,18 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                     {
                         OnRx();
 
-                        // After an abort, any reply triggers ContinueTransmission, which raises
-                        // Eot with TransmissionAborted.
+                        // After an abort, a reply inside the open window triggers
+                        // ContinueTransmission, which raises Eot with TransmissionAborted.
                         if (_abortTx)
                         {
+                            lock (_lockRxStep)
+                            {
+                                if (_lockRxEvent.WaitOne(0))
+                                    continue;
+                                _rxDataEvent.Set();
+                            }
                             ContinueTransmission();
+                            continue;
                         }
 
                         try
@@ -443,7 +458,12 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                                 // timeout.
                                 if (eotPos > -1)
                                 {
-                                    _rxDataEvent.Set();
+                                    lock (_lockRxStep)
+                                    {
+                                        if (_lockRxEvent.WaitOne(0))
+                                            continue;
+                                        _rxDataEvent.Set();
+                                    }
                                     response = _respPacket.Response.Substring(0, eotPos);
                                     _comSource.ResponseHandler(response, _cmd);
 
@@ -465,6 +485,12 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
             catch (IOException ex)
             {
                 SocketException socketException = ex.InnerException as SocketException;
+                OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
+                _readThread = null;
+                Close();
+            }
+            catch (SocketException)
+            {
                 OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
                 _readThread = null;
                 Close();
