@@ -659,10 +659,12 @@ namespace SolarDisplayConfigurator
                     return false;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any other failure, such as a missing or unreadable file, is ignored silently and
-                // both lists stay empty.
+                // Any other failure, such as a missing or unreadable file, is reported to the user
+                // and both lists stay empty.
+                MessageBox.Show(string.Format(_rmMessage.GetString("strErrFileContent"), path) + "\r\n" + ex.Message, _rmMessage.GetString("strAppName"),
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
 
