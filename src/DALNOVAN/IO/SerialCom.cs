@@ -39,6 +39,8 @@ namespace DALNOVAN.IO
 
     private ManualResetEvent _lockRxEvent = new ManualResetEvent(true);
 
+    private readonly object _rxSync = new object();
+
     private string _cmd;
 
     private IAsyncResult _arWriteAsync;
@@ -187,14 +189,18 @@ namespace DALNOVAN.IO
       var count = -1;
 
       // A set lock event means no command is awaiting an answer, so bytes that arrive between
-      // telegrams are dropped without reading.
-      if (_lockRxEvent.WaitOne(0)) return;
-
-      try
+      // telegrams are dropped without reading. The same lock as ClaimRxTimeout, so a late answer
+      // and a timeout never both continue the sequence.
+      lock (_rxSync)
       {
+        if (_lockRxEvent.WaitOne(0)) return;
         // Signals WriteAsyncDone that an answer has begun, so it does not report an Rx timeout
         // while the answer is still arriving.
         _rxDataEvent.Set();
+      }
+
+      try
+      {
         while (_comPort.BytesToRead != 0)
         {
           count = _comPort.Read(buffer, 0, buffer.Length);
@@ -378,6 +384,16 @@ namespace DALNOVAN.IO
       _arWriteAsync = write.BeginInvoke(buffer, 0, buffer.Length, WriteAsyncDone, write);
     }
 
+    private bool ClaimRxTimeout()
+    {
+      lock (_rxSync)
+      {
+        if (_rxDataEvent.WaitOne(0)) return false;
+        _lockRxEvent.Set();
+        return true;
+      }
+    }
+
     private void WriteAsyncDone(IAsyncResult ar)
     {
       var write = (Action<byte[], int, int>)ar.AsyncState;
@@ -398,7 +414,7 @@ namespace DALNOVAN.IO
       {
         // Blocks the write-callback thread for up to RxContinueTout ms; if no byte arrives in that
         // time, the error is reported and the next command is sent.
-        if (!_rxDataEvent.WaitOne(RxContinueTout))
+        if (!_rxDataEvent.WaitOne(RxContinueTout) && ClaimRxTimeout())
         {
           OnReportError(new ComChannelErrorEventArgs(ComError.RxTimeOut, _cmd));
 
