@@ -68,9 +68,9 @@ namespace SolarDisplayConfigurator {
             }
             int result = 0;
 
-            int foo;
+            int digit;
             for (int i = value.Length - 1; i >= 0; i--) {
-                if (!Int32.TryParse(value.Substring(i, 1), out foo)) {
+                if (!Int32.TryParse(value.Substring(i, 1), out digit)) {
                     break;
                 }
                 result++;

@@ -29,7 +29,7 @@ namespace SolarDisplayConfigurator
                 BackColor = Color.White,
                 ClientSize = new Size(360, 120)
             };
-            Label text = new Label
+            Label label = new Label
             {
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
@@ -37,7 +37,7 @@ namespace SolarDisplayConfigurator
                 // Program sets WizardPageBase.Title only after the splash is up.
                 Text = "Pelmeto " + Program.RmMessage.GetString("strAppName")
             };
-            _splash.Controls.Add(text);
+            _splash.Controls.Add(label);
             _splash.Show();
             Application.DoEvents();
 

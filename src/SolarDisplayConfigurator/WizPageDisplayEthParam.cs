@@ -139,12 +139,12 @@ namespace SolarDisplayConfigurator
         /// <summary>
         /// Only IP, mask and gateway are locked. The DNS box stays editable while DHCP is on.
         /// </summary>
-        private void OnCheckDHCP(bool enable)
+        private void OnCheckDHCP(bool dhcpOn)
         {
-            textBoxIpAdr.ReadOnly = enable;
-            textBoxSubnetMask.ReadOnly = enable;
-            textBoxGateway.ReadOnly = enable;       
-            if (enable)
+            textBoxIpAdr.ReadOnly = dhcpOn;
+            textBoxSubnetMask.ReadOnly = dhcpOn;
+            textBoxGateway.ReadOnly = dhcpOn;       
+            if (dhcpOn)
             {
                 //dull color
                 textBoxIpAdr.ForeColor = WizardData.ForeColorDisabled;

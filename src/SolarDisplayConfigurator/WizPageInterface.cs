@@ -151,23 +151,23 @@ namespace SolarDisplayConfigurator
 
             if (radioBtn == radioButtonEth)
             {
-                var prevPages = new Type[] { typeof(WizPageSearchEth) };
+                var nextPages = new Type[] { typeof(WizPageSearchEth) };
                 var dispPages = new Type[] { typeof(WizPageDisplayEthParam) };
                 // Only Configuration mode adds the Ethernet parameter page between the search page
                 // and the mode pages. The RS232 branch goes straight from its search page to the
                 // mode pages.
                 if (_wizardData.ConfigMode == XCAConfigModeType.Configuration)
                 {
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, dispPages);
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, XCAChainDef.ChainPartConfiguration(""));
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, dispPages);
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, XCAChainDef.ChainPartConfiguration(""));
                 }
                 else if (_wizardData.ConfigMode == XCAConfigModeType.Brightness)
                 {
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, XCAChainDef.ChainPartBrightness(""));
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, XCAChainDef.ChainPartBrightness(""));
                 }
                 else if (_wizardData.ConfigMode == XCAConfigModeType.Value)
                 {
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, XCAChainDef.ChainPartValue);
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, XCAChainDef.ChainPartValue);
                 }
                 else
                 {
@@ -179,29 +179,29 @@ namespace SolarDisplayConfigurator
                 // another interface or mode is not kept. The second call then sets the chain for
                 // the current choice.
                 SetPageChain(null, 0, PrevPage, null);
-                SetPageChain(prevPages, 0, PrevPage, null);
+                SetPageChain(nextPages, 0, PrevPage, null);
             }
             else if (radioBtn == radioButtonRS232)
             {
-                var prevPages = new Type[] { typeof(WizPageSearchCom) };
+                var nextPages = new Type[] { typeof(WizPageSearchCom) };
                 if (_wizardData.ConfigMode == XCAConfigModeType.Configuration)
                 {
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, XCAChainDef.ChainPartConfiguration(""));
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, XCAChainDef.ChainPartConfiguration(""));
                 }
                 else if (_wizardData.ConfigMode == XCAConfigModeType.Brightness)
                 {
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, XCAChainDef.ChainPartBrightness(""));
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, XCAChainDef.ChainPartBrightness(""));
                 }
                 else if (_wizardData.ConfigMode == XCAConfigModeType.Value)
                 {
-                    prevPages = WizardApplicationContext.AppendPageChain(prevPages, XCAChainDef.ChainPartValue);
+                    nextPages = WizardApplicationContext.AppendPageChain(nextPages, XCAChainDef.ChainPartValue);
                 }
                 else
                 {
                     throw new NotImplementedException();
                 }
                 SetPageChain(null, 0, PrevPage, null);
-                SetPageChain(prevPages, 0, PrevPage, null);
+                SetPageChain(nextPages, 0, PrevPage, null);
             }
             else if (radioBtn == radioButtonDummy)
             {

@@ -386,8 +386,8 @@ namespace SolarDisplayConfigurator
             if (selectedDisplays.Count > 0)
             {
                 XC4GlobalParams globalParams = null;
-                bool multipleVersions = false;
-                bool Version2 = false;
+                bool hasV1Params = false;
+                bool hasV2Params = false;
 
                 List<DisplayDevice> displayList = new List<DisplayDevice>();
                 foreach (ListViewItem item in selectedDisplays)
@@ -406,16 +406,16 @@ namespace SolarDisplayConfigurator
                         globalParams = XC4GlobalParams.GetGlobalParams(displayList[displayList.Count - 1].VerCpu);
                         if (globalParams is XC4GlobalParamsV1)
                         {
-                            multipleVersions = true;
+                            hasV1Params = true;
                         }
                         else
                         {
-                            Version2 = true;
+                            hasV2Params = true;
                         }
                     }
                 }
 
-                if (multipleVersions && Version2)
+                if (hasV1Params && hasV2Params)
                 {
                     wizardData.DisplayList = null;
                     wizardData.XC4GlobalParams = null;
@@ -606,12 +606,11 @@ namespace SolarDisplayConfigurator
             }
 
             // A display type with zero lines has no display definition page. Brightness is removed
-            // only when no configurable values exist either (HasNoConfigurableValues is true when
-            // values exist).
+            // only when no configurable values exist either.
             if (wizardData.DisplayType.Lines == 0)
             {
                 chainPart = WizardApplicationContext.RemovePageFromChain(chainPart, XCAFactory.WizPageDefineXCADisp);
-                if (!wizardData.HasNoConfigurableValues())
+                if (!wizardData.HasConfigurableValues())
                     chainPart = WizardApplicationContext.RemovePageFromChain(chainPart, typeof(WizPageBrightness));
             }
             // The chain is reset to null first, then the new chain is set, so no pages from an

@@ -132,10 +132,10 @@ namespace SolarDisplayConfigurator
         }
 
         /// <summary>
-        /// Returns true when at least one value set is present, despite the name; IntensityValues
+        /// Returns true when at least one value set is present; IntensityValues
         /// is not checked.
         /// </summary>
-        public bool HasNoConfigurableValues()
+        public bool HasConfigurableValues()
         {
             bool isConfigurable = false;
 

@@ -153,8 +153,8 @@ namespace SolarDisplayConfigurator {
 
         private bool CpuParamsToDisplay() {
             XCADisplayType type;
-            IXCADisplayTypeConverter tt = GetDisplayTypeConverter();
-            if (tt.ToXCADisplayType(out type)) {
+            IXCADisplayTypeConverter converter = GetDisplayTypeConverter();
+            if (converter.ToXCADisplayType(out type)) {
                 Display = type;
                 return true;
             }

@@ -226,19 +226,19 @@ namespace SolarDisplayConfiguratorBase
         {
             ClearStepLabel();
 
-            var pany = GetFirstPage();
+            var page = GetFirstPage();
 
             var stepNameList = new List<string>();
             var index = 0;
 
             // Walks from the first page to the end, recording the position of this page in the
             // step list; if this page is not in the chain the first step is shown as active.
-            while (pany != null)
+            while (page != null)
             {
-                if (pany == this)
+                if (page == this)
                     index = stepNameList.Count;
-                stepNameList.Add(pany.StepName);
-                pany = pany.NextPage;
+                stepNameList.Add(page.StepName);
+                page = page.NextPage;
             }
 
             var from = 0;
@@ -380,24 +380,24 @@ namespace SolarDisplayConfiguratorBase
         {
             // Tries the help file named for the current UI language first and falls back to the
             // English one when it is not present.
-            var scriptFile = Path.Combine(Application.StartupPath, GetLocalizedHelpFile());
+            var helpFile = Path.Combine(Application.StartupPath, GetLocalizedHelpFile());
 
-            if (!File.Exists(scriptFile))
-                scriptFile = Path.Combine(Application.StartupPath, GetDefaultHelpFile());
+            if (!File.Exists(helpFile))
+                helpFile = Path.Combine(Application.StartupPath, GetDefaultHelpFile());
 
             try
             {
                 // Mono does not hand a document to the desktop's viewer; on Linux xdg-open does.
                 if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    Process.Start("xdg-open", "\"" + scriptFile + "\"");
+                    Process.Start("xdg-open", "\"" + helpFile + "\"");
                 else
-                    Process.Start(scriptFile);
+                    Process.Start(helpFile);
             }
             catch (Win32Exception)
             {
                 // Needs ResManagerMessage to be set beforehand.
                 MessageBox.Show(
-                    string.Format(_rmMessage.GetString("strErrOpenFile"), scriptFile),
+                    string.Format(_rmMessage.GetString("strErrOpenFile"), helpFile),
                     _rmMessage.GetString("strAppName"), MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
             }
