@@ -17,11 +17,7 @@ namespace SafetyDisplayConfigurator
     internal class XCAFactory
     {
         private const string OptDefault = "default";
-        /// <summary>
-        /// The constant names do not match the options they select: OptConstRecord maps to ExtReset
-        /// and OptExtResetCount maps to ExtResetCount.
-        /// </summary>
-        private const string OptConstRecord = "ExtReset";
+        private const string OptExtReset = "ExtReset";
         private const string OptExtResetCount = "CoupledExtReset";
         private const string OptSumCountExtReset = "SumCounterExtReset";
 
@@ -41,7 +37,7 @@ namespace SafetyDisplayConfigurator
             {
                 Option = XCAOptions.Default;
             }
-            else if (OptSettings.ToLower() == OptConstRecord.ToLower())
+            else if (OptSettings.ToLower() == OptExtReset.ToLower())
             {
                 Option = XCAOptions.ExtReset;
             }

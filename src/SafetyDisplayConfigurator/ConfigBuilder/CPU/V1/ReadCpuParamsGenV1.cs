@@ -99,11 +99,11 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 
             // S0 has both per-channel parameters and global parameters; both are read, per-channel
             // first.
-            for (int module = 0; module < this.CpuUserParams.S0Channels; module++)
+            for (int ch = 0; ch < this.CpuUserParams.S0Channels; ch++)
             {
                 foreach (XC4UserParamHandlerV1.S0ChParams param in Enum.GetValues(typeof(XC4UserParamHandlerV1.S0ChParams)))
                 {
-                    list.Add(this.CpuUserParams.GetS0Param(param, module));
+                    list.Add(this.CpuUserParams.GetS0Param(param, ch));
                 }
             }
 

@@ -122,14 +122,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
                     case XCACpuParamsDef.CHANNEL_COUNTER_EXT_RESET_1:
                     case 3:
                     case XCACpuParamsDef.CHANNEL_COUNTER_EXT_RESET_2:
-                        int Enable = 1;
-                        int Channel = 0;
-                        int Index = 0;
+                        int scaleFactor = 1;
+                        int shiftNum = 0;
+                        int offset = 0;
                         XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EFieldSettings(
                              i,                   //Var
-                             Enable,                       //Var.Enable
-                             Channel,                       //Channel
-                             Index,                       //Index
+                             scaleFactor,                       //ScaleFactor
+                             shiftNum,                       //ShiftNum
+                             offset,                       //Offset
                              0,                       //stop recording value
                              0,                       //stop recording charge
                              0).ToArray(),            //stop recording error

@@ -69,22 +69,22 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
         {
             List<String> set = new List<string>();
 
-            int input;
-            int operation;
-            int divisor;
+            int scaleFactor;
+            int shiftNum;
+            int offset;
 
-            // Only the three evaluation fields are written, all with input 1, operation 0 and
-            // divisor 0; every other evaluation field gets no command from this step.
+            // Only the three evaluation fields are written, all with scale factor 1, shift 0 and
+            // offset 0; every other evaluation field gets no command from this step.
             for (int i = 0; i < _userParams.EFields; i++)
             {
                 if (i == 0 ||
                     i == 1 ||
                     i == 2)
                 {
-                    input = 1;
-                    operation = 0;
-                    divisor = 0;
-                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EFieldSettings(i, input, operation, divisor, 0, 0, 0).ToArray(), set, XC4CpuCmdList.cmdSet);
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
+                    XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.EFieldSettings(i, scaleFactor, shiftNum, offset, 0, 0, 0).ToArray(), set, XC4CpuCmdList.cmdSet);
                 }
             }
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(set));

@@ -143,9 +143,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
             // as the pulse channels.
             for (int i = 0; i < CpuUserParams.S0Counters; i++)
             {
-                foreach (XC4UserParamHandlerV2.S0CounterParams pulsePram in Enum.GetValues(typeof(XC4UserParamHandlerV2.S0CounterParams)))
+                foreach (XC4UserParamHandlerV2.S0CounterParams counterParam in Enum.GetValues(typeof(XC4UserParamHandlerV2.S0CounterParams)))
                 {
-                    paramList.Add(CpuUserParams.GetS0CounterParam(pulsePram, i));
+                    paramList.Add(CpuUserParams.GetS0CounterParam(counterParam, i));
                 }
             }
 
@@ -177,14 +177,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 paramList.Add(CpuUserParams.GetReflectionParam(reflParam));
             }
 
-            foreach (XC4UserParamHandlerV2.RtcParams tcnParam in Enum.GetValues(typeof(XC4UserParamHandlerV2.RtcParams)))
+            foreach (XC4UserParamHandlerV2.RtcParams rtcParam in Enum.GetValues(typeof(XC4UserParamHandlerV2.RtcParams)))
             {
-                paramList.Add(CpuUserParams.GetRtcParam(tcnParam));
+                paramList.Add(CpuUserParams.GetRtcParam(rtcParam));
             }
 
-            foreach (XC4UserParamHandlerV2.RtcTimeSpanParams tcnParam in Enum.GetValues(typeof(XC4UserParamHandlerV2.RtcTimeSpanParams)))
+            foreach (XC4UserParamHandlerV2.RtcTimeSpanParams rtcTimeSpanParam in Enum.GetValues(typeof(XC4UserParamHandlerV2.RtcTimeSpanParams)))
             {
-                paramList.Add(CpuUserParams.GetRtcTimeSpanParam(tcnParam));
+                paramList.Add(CpuUserParams.GetRtcTimeSpanParam(rtcTimeSpanParam));
             }
 
             // Standby parameters come last among the user parameters, and only when

@@ -88,9 +88,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
 
         private void SourceSettingsAutoRecord()
         {
-            int stageOperator;
-            int stageTransition;
-            int stageFilter;
+            int scaleFactor;
+            int shiftNum;
+            int offset;
 
             List<string> paramList = new List<string>();
 
@@ -103,14 +103,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 // one branch.
                 if (i == 0)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0
@@ -118,14 +118,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 }
                 else if (i == 1)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0
@@ -133,14 +133,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 }
                 else if (i == 3)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0
@@ -148,14 +148,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 }
                 else if (i == 2)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0

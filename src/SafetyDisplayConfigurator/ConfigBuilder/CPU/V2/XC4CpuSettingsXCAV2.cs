@@ -115,9 +115,9 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
 
         private void SourceSettings()
         {
-            int stageOperator;
-            int stageTransition;
-            int stageFilter;
+            int scaleFactor;
+            int shiftNum;
+            int offset;
 
             List<string> paramList = new List<string>();
 
@@ -125,17 +125,17 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
             // fields unset.
             for (int i = 0; i < _userParams.EFields; i++)
             {
-                // All three branches currently pass identical stage and time values.
+                // All three branches currently pass identical scale, shift and offset values.
                 if (i == 0)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0
@@ -143,14 +143,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 }
                 else if (i == 1)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0
@@ -158,14 +158,14 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 }
                 else if (i == 2)
                 {
-                    stageOperator = 1;
-                    stageTransition = 0;
-                    stageFilter = 0;
+                    scaleFactor = 1;
+                    shiftNum = 0;
+                    offset = 0;
                     XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV2.EFieldSettings(
                         i, // index of E Field
-                        stageOperator,
-                        stageTransition,
-                        stageFilter,
+                        scaleFactor,
+                        shiftNum,
+                        offset,
                         textWidth: 0,
                         valuePosition: 0,
                         fraction: 0
