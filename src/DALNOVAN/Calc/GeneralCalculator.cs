@@ -189,7 +189,7 @@ namespace DALNOVAN.Calc
       while (value > 0)
       {
         count++;
-        value /= SPEC_EDAY;
+        value /= 10;
       }
 
       if (bNagative)

@@ -696,17 +696,17 @@ namespace DALNOVAN.IO
 
       for (var i = 0; i < portNames.Length; i++)
       {
-        var lastC = portNames[i];
+        var portName = portNames[i];
         var pos = -1;
         int val;
-        for (var t = 0; t < lastC.Length; t++)
+        for (var t = 0; t < portName.Length; t++)
         {
-          if (pos < 0 && Int32.TryParse(new string(lastC[t], 1), out val))
+          if (pos < 0 && Int32.TryParse(new string(portName[t], 1), out val))
             pos = t;
 
-          if (pos > -1 && !Int32.TryParse(new string(lastC[t], 1), out val))
+          if (pos > -1 && !Int32.TryParse(new string(portName[t], 1), out val))
           {
-            portNames[i] = lastC.Substring(0, t);
+            portNames[i] = portName.Substring(0, t);
             break;
           }
         }

@@ -152,12 +152,12 @@ namespace DALNOVAN.CmdInterface.CPU
 
             // A new command is built on every call, so the shared cmdShow instance's Args are
             // never changed.
-            XC4Command shoutCmd = new XC4Command(cmdShow.Name, 2);
+            XC4Command showOutCmd = new XC4Command(cmdShow.Name, 2);
             // The arguments are, for example, "Out" and "3" for index 3. The index is formatted
             // with the current culture.
-            shoutCmd.Args = new string[] { OUT, index.ToString() };
+            showOutCmd.Args = new string[] { OUT, index.ToString() };
 
-            return shoutCmd;
+            return showOutCmd;
         }
 
         /// <summary>

@@ -826,19 +826,19 @@ namespace DALNOVAN.CmdInterface.CPU
 
 			string translatNS = ToNameSpace(_headerModbus, _translat);
 
-			string i = _reg;
+			string prefix = _reg;
 			// The register suffix is a lowercase letter counted from "a". For example, index 0
 			// gives "Ra" and index 3 gives "Rd". With at most MAX_MODBUS_REGISTERS registers, the
 			// letter stays between a and d.
-			byte j = (byte)(index + ASCIIEncoding.ASCII.GetBytes("a")[0]);
-			string index_alpha = i + ASCIIEncoding.ASCII.GetString(new byte[1] { j });
+			byte regLetter = (byte)(index + ASCIIEncoding.ASCII.GetBytes("a")[0]);
+			string regName = prefix + ASCIIEncoding.ASCII.GetString(new byte[1] { regLetter });
 			int mbParamNum = 0;
 
 			// The numeric index is passed as well as the letter name, so lookups by register
 			// number in GetModbusParam can find these entries.
-			AddStringIndexParam(translatNS, _resultChan, i, index_alpha, index, mbParamNames[mbParamNum++], typeof(ModbusRegisterParams));
-			AddStringIndexParam(translatNS, _register, i, index_alpha, index, mbParamNames[mbParamNum++], typeof(ModbusRegisterParams));
-			AddStringIndexParam(translatNS, _mode, i, index_alpha, index, mbParamNames[mbParamNum], typeof(ModbusRegisterParams));
+			AddStringIndexParam(translatNS, _resultChan, prefix, regName, index, mbParamNames[mbParamNum++], typeof(ModbusRegisterParams));
+			AddStringIndexParam(translatNS, _register, prefix, regName, index, mbParamNames[mbParamNum++], typeof(ModbusRegisterParams));
+			AddStringIndexParam(translatNS, _mode, prefix, regName, index, mbParamNames[mbParamNum], typeof(ModbusRegisterParams));
 		}
 
 		private void InitStandbyParams()

@@ -1111,15 +1111,15 @@ namespace DALNOVAN.CmdInterface.CPU
         private String[] EventScalingNaming()
         {
             int dx = 0;
-            String[] eventNaming = new String[4];
+            String[] eventScalingNaming = new String[4];
 
             // The order must follow EFieldParams: CompareFlags, EventMask, LowerThr, UpperThr.
-            eventNaming[dx++] = ToNameSpace(new String[] { _scf, _compareFlags });
-            eventNaming[dx++] = ToNameSpace(new String[] { _scf, _eventMask });
-            eventNaming[dx++] = ToNameSpace(new String[] { _scf, _lowerThr });
-            eventNaming[dx++] = ToNameSpace(new String[] { _scf, _upperThr });
+            eventScalingNaming[dx++] = ToNameSpace(new String[] { _scf, _compareFlags });
+            eventScalingNaming[dx++] = ToNameSpace(new String[] { _scf, _eventMask });
+            eventScalingNaming[dx++] = ToNameSpace(new String[] { _scf, _lowerThr });
+            eventScalingNaming[dx++] = ToNameSpace(new String[] { _scf, _upperThr });
 
-            return eventNaming;
+            return eventScalingNaming;
         }
         private String[] EventNaming()
         {

@@ -84,17 +84,17 @@ namespace DALNOVAN.Config.Converter.V1 {
             List<XC4Parameter> xc4ParamList = new List<XC4Parameter>();
 
             XC4Parameter xc4Param;
-            int charts;
+            int minDigits;
 
             // Only formats 4 and 6 are accepted; ParseDateConfig sets no other value, so any other
             // value means the object was built elsewhere.
             if (_wizardData.DateValue.Format == 4) {
                 xc4Param = _userParams.GetRtcParam(XC4UserParamHandlerV1.RtcParams.ChDate4);
-                charts = 4;
+                minDigits = 4;
             }
             else if (_wizardData.DateValue.Format == 6) {
                 xc4Param = _userParams.GetRtcParam(XC4UserParamHandlerV1.RtcParams.ChDate6);
-                charts = 6;
+                minDigits = 6;
             }
             else {
                 throw new InvalidOperationException("DateValue.Format");
@@ -114,10 +114,10 @@ namespace DALNOVAN.Config.Converter.V1 {
             XC4UserParamBuilderV1.UserParams = _userParams;
             xc4ParamList.AddRange(XC4UserParamBuilderV1.EFieldSettings(nextEfield, 1, 0, 0, 0, 0, 0));
             // With leading zeros on, the digit count is the format width; with them off it is 0.
-            charts = _wizardData.DateValue.PreZero ? charts : 0;
-            int XC4Pos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.DateValue));
+            minDigits = _wizardData.DateValue.PreZero ? minDigits : 0;
+            int dotPos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.DateValue));
 
-            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.DateValue.NumCellIndex, 1, 0, 0, XC4Pos, charts, nextEfield, "0x80000000"));
+            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.DateValue.NumCellIndex, 1, 0, 0, dotPos, minDigits, nextEfield, "0x80000000"));
 
             // The no-data text is cleared, so a missing value shows no fixed text.
             xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.NoDataTxt, _wizardData.DateValue.NumCellIndex);

@@ -502,8 +502,8 @@ namespace DALNOVAN.Config.Converter.V1
 
             // XF0307
             double scaleFactor = Math.Pow(10, -value.ValidDecDigits + value.DecimalDigits);
-            XC4ScaleParam xc4Param = new XC4ScaleParam();
-            GeneralCalculator.CalcScaling(scaleFactor, true, ref xc4Param);
+            XC4ScaleParam scaleParam = new XC4ScaleParam();
+            GeneralCalculator.CalcScaling(scaleFactor, true, ref scaleParam);
 
 
             
@@ -512,8 +512,8 @@ namespace DALNOVAN.Config.Converter.V1
     
             // XF5912
             List<XC4Parameter> xc4Params = XC4UserParamBuilderV1.DFieldSettings(value.NumCellIndex,
-                                                                     xc4Param.ScaleFactor,
-                                                                     xc4Param.ShiftNum,
+                                                                     scaleParam.ScaleFactor,
+                                                                     scaleParam.ShiftNum,
                                                                      0,  // fix
                                                                      dotPos,
                                                                      positiveMask,
@@ -571,15 +571,15 @@ namespace DALNOVAN.Config.Converter.V1
             }
 
             double scaleFactor = Math.Pow(10, -value.ValidDecDigits + value.DecimalDigits);
-            XC4ScaleParam xc4Param = new XC4ScaleParam();
-            GeneralCalculator.CalcScaling(scaleFactor, true, ref xc4Param);
+            XC4ScaleParam scaleParam = new XC4ScaleParam();
+            GeneralCalculator.CalcScaling(scaleFactor, true, ref scaleParam);
 
             int positiveMask = value.DecimalDigits + 1;
 
             // XF5912
             List<XC4Parameter> xc4Params = XC4UserParamBuilderV1.DFieldSettings(value.NumCellIndex,
-                                                                     xc4Param.ScaleFactor,
-                                                                     xc4Param.ShiftNum,
+                                                                     scaleParam.ScaleFactor,
+                                                                     scaleParam.ShiftNum,
                                                                      0, // fix
                                                                      dotPos,
                                                                      positiveMask,

@@ -76,15 +76,15 @@ namespace DALNOVAN.Config.Converter.V1 {
             List<XC4Parameter> xc4ParamList = new List<XC4Parameter>();
 
             XC4Parameter xc4Param;
-            int charts;
+            int minDigits;
 
             if (_wizardData.TimeValue.Format == 4) {
                 xc4Param = _userParams.GetRtcParam(XC4UserParamHandlerV1.RtcParams.ChTime4);
-                charts = 4;
+                minDigits = 4;
             }
             else if (_wizardData.TimeValue.Format == 6) {
                 xc4Param = _userParams.GetRtcParam(XC4UserParamHandlerV1.RtcParams.ChTime6);
-                charts = 6;
+                minDigits = 6;
             }
             else {
                 throw new InvalidOperationException("TimeValue.Format");
@@ -100,10 +100,10 @@ namespace DALNOVAN.Config.Converter.V1 {
 
             XC4UserParamBuilderV1.UserParams = _userParams;
             xc4ParamList.AddRange(XC4UserParamBuilderV1.EFieldSettings(nextEfield, 1, 0, 0, 0, 0, 0));
-            charts = _wizardData.TimeValue.PreZero ? charts : 0;
-            int XC4Pos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.TimeValue));
+            minDigits = _wizardData.TimeValue.PreZero ? minDigits : 0;
+            int dotPos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.TimeValue));
 
-            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.TimeValue.NumCellIndex, 1, 0, 0, XC4Pos, charts, nextEfield, "0x80000000"));
+            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.TimeValue.NumCellIndex, 1, 0, 0, dotPos, minDigits, nextEfield, "0x80000000"));
 
             xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.NoDataTxt, _wizardData.TimeValue.NumCellIndex);
             xc4Param.Value = XC4UserParamValues.EncodeStringEx("");

@@ -62,16 +62,16 @@ namespace DALNOVAN.Config.Converter.V2
 
                 param = _userParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.DefIntensity);
                 // Values may be stored as hex or as decimal, so each one picks its own base.
-                int tmp = (XC4UserParamValues.IsHexVal(param.Value)) ? 16 : 10;
-                def = Convert.ToInt32(param.Value, tmp);
+                int numberBase = (XC4UserParamValues.IsHexVal(param.Value)) ? 16 : 10;
+                def = Convert.ToInt32(param.Value, numberBase);
 
                 param = _userParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.MaxIntensity);
-                tmp = (XC4UserParamValues.IsHexVal(param.Value)) ? 16 : 10;
-                max = Convert.ToInt32(param.Value, tmp);
+                numberBase = (XC4UserParamValues.IsHexVal(param.Value)) ? 16 : 10;
+                max = Convert.ToInt32(param.Value, numberBase);
 
                 param = _userParams.GetBrightnessParam(XC4UserParamHandlerV2.BrightnessParams.MinIntensity);
-                tmp = (XC4UserParamValues.IsHexVal(param.Value)) ? 16 : 10;
-                min = Convert.ToInt32(param.Value, tmp);
+                numberBase = (XC4UserParamValues.IsHexVal(param.Value)) ? 16 : 10;
+                min = Convert.ToInt32(param.Value, numberBase);
             }
             catch (Exception)
             {

@@ -225,13 +225,13 @@ namespace DALNOVAN.Config.Converter.V2
         private string ByteToXC4Hex(byte[] bytes)
         {
             if (bytes == null) throw new ArgumentNullException("bytes");
-            string numBinStr;
+            string hexByte;
             StringBuilder sb = new StringBuilder();
             for (int i = bytes.Length - 1; i >=0; i--)
             {
-                numBinStr = string.Format("{0:X2}", bytes[i]);
+                hexByte = string.Format("{0:X2}", bytes[i]);
                 sb.Append("@");
-                sb.Append(numBinStr);
+                sb.Append(hexByte);
             }
             return sb.ToString();
         }

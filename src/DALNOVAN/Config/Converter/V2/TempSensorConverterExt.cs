@@ -103,23 +103,23 @@ namespace DALNOVAN.Config.Converter.V2
                 for (int i = 0; i < numCells.Length; i++)
                 {
                     ErrorMsg = "";
-                    Humidity temp = new Humidity();
-                    InitSysNumDispConfig(temp, numCells[i], "s");
-                    tempValues.Add(temp);
+                    Humidity humidity = new Humidity();
+                    InitSysNumDispConfig(humidity, numCells[i], "s");
+                    tempValues.Add(humidity);
                     //parse
-                    if (!ParseHumidityConfig(temp))
+                    if (!ParseHumidityConfig(humidity))
                     {
-                        temp.ErrMsg = ErrorMsg;
+                        humidity.ErrMsg = ErrorMsg;
                         continue;
                     }
 
                     //check 
-                    if (!CheckConfigDigits(temp, 2))
+                    if (!CheckConfigDigits(humidity, 2))
                     {
-                        temp.ErrMsg = ErrorMsg;
+                        humidity.ErrMsg = ErrorMsg;
                         continue;
                     }
-                    temp.Valid = true;
+                    humidity.Valid = true;
                 }
             }
             finally
@@ -556,9 +556,9 @@ namespace DALNOVAN.Config.Converter.V2
             double scale = Math.Pow(10, -value.ValidDecDigits + value.DecimalDigits);
             XC4ScaleParam tempScale = new XC4ScaleParam();
             GeneralCalculator.CalcScaling(scale, true, ref tempScale);
-            int sxPos = value.DecimalDigits + 1;
+            int minDigits = value.DecimalDigits + 1;
 
-            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, tempScale.ScaleFactor, tempScale.ShiftNum, 0, dpPos, sxPos, _temperatureChannels[value.Index], "0x80000000");
+            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, tempScale.ScaleFactor, tempScale.ShiftNum, 0, dpPos, minDigits, _temperatureChannels[value.Index], "0x80000000");
 
             XC4Parameter param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
             param.Value = XC4UserParamValues.EncodeStringEx("");
@@ -601,9 +601,9 @@ namespace DALNOVAN.Config.Converter.V2
             // calculate
             // calculate dp position numerical visualization
             int dpPos = 0;
-            int sxPos = value.DecimalDigits + 1;
+            int minDigits = value.DecimalDigits + 1;
 
-            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, 0, 0, 0, dpPos, sxPos, _humidityChannels[value.Index], "0x80000000");
+            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, 0, 0, 0, dpPos, minDigits, _humidityChannels[value.Index], "0x80000000");
 
             XC4Parameter param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
             param.Value = XC4UserParamValues.EncodeStringEx("");

@@ -426,13 +426,13 @@ namespace DALNOVAN.Config.Converter.V2
             double multiplikator = Math.Pow(10, -value.ValidDecDigits + value.DecimalDigits);
             // One more leading digit than the decimals, so a value below 1 still shows "0." before
             // the decimals.
-            int shiftNum = value.DecimalDigits + 1;
+            int minDigits = value.DecimalDigits + 1;
 
             XC4ScaleParam scaleParam = new XC4ScaleParam();
             GeneralCalculator.CalcScaling(multiplikator, true, ref scaleParam);
 
             List<XC4Parameter> listXC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex,
-                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, shiftNum, _channelTemperature, "0x80000000");
+                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, minDigits, _channelTemperature, "0x80000000");
 
             XC4Parameter xcParam;
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
@@ -478,13 +478,13 @@ namespace DALNOVAN.Config.Converter.V2
             }
 
             double multiplikator = Math.Pow(10, -value.ValidDecDigits + value.DecimalDigits);
-            int shiftNum = value.DecimalDigits + 1;
+            int minDigits = value.DecimalDigits + 1;
 
             XC4ScaleParam scaleParam = new XC4ScaleParam();
             GeneralCalculator.CalcScaling(multiplikator, true, ref scaleParam);
 
             List<XC4Parameter> listXC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex,
-                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, shiftNum, _channelHumidity, "0x80000000");
+                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, minDigits, _channelHumidity, "0x80000000");
 
             XC4Parameter xcParam;
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);

@@ -79,7 +79,7 @@ namespace DALNOVAN.Config.Converter.V2
 
             List<XC4Parameter> params2 = new List<XC4Parameter>() ;
             XC4Parameter xc4P;
-            int xFormatV6;
+            int formatDigits;
 
             //
             // XF0309
@@ -90,12 +90,12 @@ namespace DALNOVAN.Config.Converter.V2
             if(_wizardData.TimeValue.Format == 4)
             {
                 xc4P = _userParams.GetRtcParam(XC4UserParamHandlerV2.RtcParams.ChTime4);
-                xFormatV6 = 4;
+                formatDigits = 4;
             }
             else if (_wizardData.TimeValue.Format == 6)
             {
                 xc4P = _userParams.GetRtcParam(XC4UserParamHandlerV2.RtcParams.ChTime6);
-                xFormatV6 = 6;
+                formatDigits = 6;
             }
             else
             {
@@ -130,7 +130,7 @@ namespace DALNOVAN.Config.Converter.V2
             int mask;
             // Leading zeros use a mask equal to the format width, e.g. 6 for the six digit format
             // and 4 for the four digit format; 0 disables them.
-            mask = (_wizardData.TimeValue.PreZero) ? xFormatV6 : 0;
+            mask = (_wizardData.TimeValue.PreZero) ? formatDigits : 0;
             int dotPos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.TimeValue)); // XF5089 + XF5092
             params2.AddRange(XC4UserParamBuilderV2.DFieldSettings(      // XF5912
                         _wizardData.TimeValue.NumCellIndex,
