@@ -60,8 +60,7 @@ namespace SafetyDisplayConfigurator
 
         private static Type[] GetChainPartInitial()
         {
-            Type[] chain = new Type[] { typeof(SolarDisplayConfigurator.WizPageConfigModeXCA), typeof(SolarDisplayConfigurator.WizPageInterface) };
-            return chain;
+            return new Type[] { typeof(SolarDisplayConfigurator.WizPageConfigModeXCA), typeof(SolarDisplayConfigurator.WizPageInterface) };
         }
 
         /// <summary>

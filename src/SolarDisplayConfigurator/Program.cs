@@ -173,11 +173,10 @@ namespace SolarDisplayConfigurator
 		private static string getVersion()
 		{
 			System.Version appVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-			string result =	String.Format("V{0}.{1:d2}.{2:d3}"
+			return String.Format("V{0}.{1:d2}.{2:d3}"
 				, appVersion.Major
 				, appVersion.Minor
 				, appVersion.Build);
-			return result;			
 		}
         #endregion
 

@@ -500,7 +500,6 @@ namespace SolarDisplayConfigurator
         private bool CheckConfigResult(out string msg)
         {
             XC4ConfigResult result = _configurator.ConfigResult;
-            XC4ConfigTarget connectTarget = _configurator.ConfigTarget;
 
             if (result == XC4ConfigResult.Success)
             {

@@ -366,9 +366,7 @@ namespace SolarDisplayConfigurator
 
         public override bool DoPrev()
         {
-            bool processNext = base.DoPrev();
-
-            return processNext;
+            return base.DoPrev();
         }
 
         /// <summary>

@@ -480,7 +480,6 @@ namespace SolarDisplayConfiguratorBase
         protected string GetDefaultHelpFile()
         {
             var defHelpFile = HelpFile;
-            var curCulture = Thread.CurrentThread.CurrentUICulture;
             // Same rule as GetLocalizedHelpFile, with the language fixed to "en", so "help.pdf"
             // becomes "help-en.pdf".
             var filename = HelpFile.Split('.');

@@ -96,7 +96,7 @@ namespace DALNOVAN.Calc
       // Shift 30 is the largest for which 1 << shift stays a positive Int32.
       for(Int32 shift=0; shift<31; shift++)
       {
-        double calcedScaleFactor = targetScaleFactor * ((Int32)1<<shift);
+        double calcedScaleFactor = targetScaleFactor * (1<<shift);
         // Shifts whose scaled target would overflow an Int32 are skipped rather than ending the
         // search.
         if(calcedScaleFactor > (double)Int32.MaxValue)

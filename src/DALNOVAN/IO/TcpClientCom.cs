@@ -387,9 +387,8 @@ namespace DALNOVAN.IO
                 }
                 
             }
-            catch (IOException caught)
+            catch (IOException)
             {
-                SocketException socketCaught = caught.InnerException as SocketException;
                 // Close is called before Failed is raised, so an Eot handler sees a channel that
                 // is already closed.
                 this.Close();
@@ -464,9 +463,8 @@ namespace DALNOVAN.IO
                 // Clearing this lets Connect start a new read thread after Disconnect.
                 this._readThread = null;
             }
-            catch (IOException caught)
+            catch (IOException)
             {
-                SocketException socketCaught = caught.InnerException as SocketException;
                 if (!this._disposed)
                     this.OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
                 this._readThread = null;

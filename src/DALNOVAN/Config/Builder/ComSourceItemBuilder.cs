@@ -16,12 +16,10 @@ namespace DALNOVAN.Config.Builder {
                 throw new ArgumentNullException("content");
             }
 
-            ComSourceItem comSourceItem = new ComSourceItem() {
+            return new ComSourceItem() {
                 Content = content,
                 Delay = delay
             };
-
-            return comSourceItem;
         }
 
 

@@ -55,7 +55,7 @@ namespace DALNOVAN.Config.Converter
                 ipAdr = tempParam.Value;
                 // Parse is used only to check the format and throws for a bad address; the string
                 // is kept as read.
-                IPAddress tempAdr = IPAddress.Parse(ipAdr);
+                IPAddress.Parse(ipAdr);
 
                 tempParam = EthUserParams.GetSystemParams(EthModuleParamHandler.SystemParams.Subnet);
                 if (tempParam.Value.Equals("") == true)
@@ -63,7 +63,7 @@ namespace DALNOVAN.Config.Converter
                     return false;
                 }
                 subnet = tempParam.Value;
-                tempAdr = IPAddress.Parse(subnet);
+                IPAddress.Parse(subnet);
 
                 tempParam = EthUserParams.GetSystemParams(EthModuleParamHandler.SystemParams.Gateway);
                 if (tempParam.Value.Equals("") == true)
@@ -71,7 +71,7 @@ namespace DALNOVAN.Config.Converter
                     return false;
                 }
                 gateway = tempParam.Value;
-                tempAdr = IPAddress.Parse(gateway);
+                IPAddress.Parse(gateway);
 
                 tempParam = EthUserParams.GetSystemParams(EthModuleParamHandler.SystemParams.Dns1);
                 if (tempParam.Value == "")

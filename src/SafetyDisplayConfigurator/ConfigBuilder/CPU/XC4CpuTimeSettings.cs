@@ -77,7 +77,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU
             }
 
             // add offset to time
-            int offset = (int)SafetyDisplayConfigurator.Properties.Settings.Default.timeOffset;
+            int offset = SafetyDisplayConfigurator.Properties.Settings.Default.timeOffset;
             // The offset is applied to a copy, so the stored time keeps its value.
             DateTime sendTime = _time + new TimeSpan(0, 0, offset);
 

@@ -482,9 +482,8 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
             {
                 _readThread = null;
             }
-            catch (IOException ex)
+            catch (IOException)
             {
-                SocketException socketException = ex.InnerException as SocketException;
                 OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
                 _readThread = null;
                 Close();

@@ -68,7 +68,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V2
                 _generatorList.Add(new XC4CpuTimeSettings() { Delay = 1000 });
                 _generatorList.Add(new XC4CpuDateSettings() { Delay = 0 });
 
-                var settings = (XC4CpuSettingsXCABaseV2)XCAFactory.GetXC4CpuSettingsXCAV2(_wizardData, _userParams);
+                var settings = XCAFactory.GetXC4CpuSettingsXCAV2(_wizardData, _userParams);
                 _generatorList.Add(settings);
 
                 var sysFieldGen = new XC4CpuSysFieldSettingsV2(_wizardData, _userParams);
