@@ -43,10 +43,10 @@ namespace SolarDisplayConfigurator
 
             // These defaults match the designer values and are replaced by the stored parameters
             // once the page is shown with a display.
-            numericUpDownBrightness.Value = 50;
-            numericUpDownMinBrightness.Value = 1;
-            numericUpDownMaxBrightness.Value = 75;
-            checkBoxBrightnessCtrl.Checked = true;
+            numericUpDownBrightness.Value = WizardData.DEF_BRIGHTNESS;
+            numericUpDownMinBrightness.Value = WizardData.DEF_MIN_BRIGHTNESS;
+            numericUpDownMaxBrightness.Value = WizardData.DEF_MAX_BRIGHTNESS;
+            checkBoxBrightnessCtrl.Checked = WizardData.DEF_BRIGHTNESS_CTRL;
 
             this._wizardData = data;
 			// One test dialog is made per page and reused for every test button.

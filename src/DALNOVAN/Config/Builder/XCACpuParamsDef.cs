@@ -35,12 +35,12 @@ namespace DALNOVAN.Config.Builder
         {
             // Channel 1 and channels 0 or 2 share only two S0 counters, so index 1 is reused for
             // both.
-            if (counterChannel == 1)
+            if (counterChannel == CHANNEL_COUNTER_EXT_RESET_1)
             {
                 return 0;
             }
 
-            if (counterChannel == 2 || counterChannel == 0)
+            if (counterChannel == CHANNEL_COUNTER_EXT_RESET_2 || counterChannel == CHANNEL_COUNTER)
             {
                 return 1;
             }

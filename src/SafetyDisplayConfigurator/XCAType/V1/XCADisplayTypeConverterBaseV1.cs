@@ -213,7 +213,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
             }
 
             List<XC4Parameter> paramList = new List<XC4Parameter>();
-            if (dispVar.Source == -1)
+            if (dispVar.Source == XCACpuParamsDef.CHANNEL_FIX_VALUE)
             {
                 // A-Field
                 XC4Parameter param;
@@ -245,7 +245,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
                     paramList.Add(param);
                     int dotpos = global::DALNOVAN.Calc.GeneralCalculator.XC4DotPos(dotdigits);
                     List<XC4Parameter> aFieldParams = XC4UserParamBuilderV1.DFieldSettings(
-                        line, 1, 0, 0, dotpos, minDigits, dispVar.Source, "0x80000000"
+                        line, 1, 0, 0, dotpos, minDigits, dispVar.Source, XC4UserParamValues.VAL_NOT_DEF
                         );
                     paramList.AddRange(aFieldParams);
                 }
@@ -271,7 +271,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
             paramList.Add(param);
 
             List<XC4Parameter> aFieldParams = XC4UserParamBuilderV1.DFieldSettings(
-                line, 1, 0, offset, 0, 1, dispVar.Source, "0x80000000");
+                line, 1, 0, offset, 0, 1, dispVar.Source, XC4UserParamValues.VAL_NOT_DEF);
             paramList.AddRange(aFieldParams);
             return paramList;
         }

@@ -73,7 +73,7 @@ namespace SafetyDisplayConfigurator.XCAType.V1
                 int number = 0;
                 int.TryParse(data.Get(i), out number);
                 // Source -1 means the line shows the entered value as a constant.
-                if (var.Source == -1)
+                if (var.Source == XCACpuParamsDef.CHANNEL_FIX_VALUE)
                 {
                     List<XC4Parameter> p = ToFixValue(var, i, data.Get(i));
                     userParams.AddRange(p);

@@ -77,7 +77,7 @@ namespace SafetyDisplayConfigurator.XCAType.V2
                     countNumber = 0;
                 }
 
-                if (xcaDispVar.Source == -1)
+                if (xcaDispVar.Source == XCACpuParamsDef.CHANNEL_FIX_VALUE)
                 {
                     List<global::DALNOVAN.CmdInterface.XC4Parameter> fixValueParamList = ToFixValue(xcaDispVar, i, values.Get(i));
                     aFieldParamList.AddRange(fixValueParamList);

@@ -117,7 +117,7 @@ namespace DALNOVAN.Config.Converter.V1 {
             minDigits = _wizardData.DateValue.PreZero ? minDigits : 0;
             int dotPos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.DateValue));
 
-            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.DateValue.NumCellIndex, 1, 0, 0, dotPos, minDigits, nextEfield, "0x80000000"));
+            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.DateValue.NumCellIndex, 1, 0, 0, dotPos, minDigits, nextEfield, XC4UserParamValues.VAL_NOT_DEF));
 
             // The no-data text is cleared, so a missing value shows no fixed text.
             xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.NoDataTxt, _wizardData.DateValue.NumCellIndex);
@@ -126,7 +126,7 @@ namespace DALNOVAN.Config.Converter.V1 {
 
             xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.InvalidVal, _wizardData.DateValue.NumCellIndex);
             // Uses the same invalid marker as the one passed to DFieldSettings above.
-            xc4Param.Value = "0x80000000";
+            xc4Param.Value = XC4UserParamValues.VAL_NOT_DEF;
             xc4ParamList.Add(xc4Param);
 
             // All parameters are appended after the commands the base call returned.

@@ -101,8 +101,8 @@ namespace DALNOVAN.Config.Converter.V1
                                                                      0,  // fix
                                                                      0,  // fix
                                                                      1,  // intensity mode
-                                                                     -1, // no channel
-                                                                     "0x80000000");
+                                                                     XC4UserParamValues.CHANNEL_UNDEF, // no channel
+                                                                     XC4UserParamValues.VAL_NOT_DEF);
             params2.AddRange(xc4Params);
 
             // XF0207
@@ -115,7 +115,7 @@ namespace DALNOVAN.Config.Converter.V1
 
             // XF0204
             xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.InvalidVal, numCellIdx);
-            xc4P.Value = "0x80000000";
+            xc4P.Value = XC4UserParamValues.VAL_NOT_DEF;
             params2.Add(xc4P);
 
             // XF5912

@@ -494,7 +494,7 @@ namespace DALNOVAN.Config.Converter.V1
             int dotPos = GeneralCalculator.XC4DotPos(value.Digits, value.DecimalDigits);  // XF5089 + XF5092
             // With the unit shown, the dot mask is shifted right by the unit's width; 255 means no
             // dot and is left as is.
-            if((value.UnitEnabled) && (dotPos != 255))
+            if((value.UnitEnabled) && (dotPos != XC4UserParamValues.DOT_POSITION_NONE))
             {
                 dotPos = dotPos >> unitDigits; //  XF5899
             }
@@ -518,7 +518,7 @@ namespace DALNOVAN.Config.Converter.V1
                                                                      dotPos,
                                                                      positiveMask,
                                                                      _channelTemperature, // channel
-                                                                     "0x80000000");
+                                                                     XC4UserParamValues.VAL_NOT_DEF);
 
 
             // XF0206
@@ -533,7 +533,7 @@ namespace DALNOVAN.Config.Converter.V1
 
             // XF0204
             xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.InvalidVal, value.NumCellIndex);
-            xc4P.Value = "0x80000000";
+            xc4P.Value = XC4UserParamValues.VAL_NOT_DEF;
             xc4Params.Add(xc4P);
 
             // XF0209
@@ -565,7 +565,7 @@ namespace DALNOVAN.Config.Converter.V1
 
             // dalnovan dot position
             int dotPos = GeneralCalculator.XC4DotPos(value.Digits, value.DecimalDigits);  // XF5089 + XF5092
-            if((value.UnitEnabled) && (dotPos != 255))
+            if((value.UnitEnabled) && (dotPos != XC4UserParamValues.DOT_POSITION_NONE))
             {
                 dotPos = dotPos >> unitDigits; //  XF5899
             }
@@ -584,7 +584,7 @@ namespace DALNOVAN.Config.Converter.V1
                                                                      dotPos,
                                                                      positiveMask,
                                                                      _channelHumidity, // channel
-                                                                     "0x80000000");
+                                                                     XC4UserParamValues.VAL_NOT_DEF);
 
             // XF0206
             XC4Parameter xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.Comment, value.NumCellIndex);
@@ -598,7 +598,7 @@ namespace DALNOVAN.Config.Converter.V1
 
             // XF0204
             xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.InvalidVal, value.NumCellIndex);
-            xc4P.Value = "0x80000000";
+            xc4P.Value = XC4UserParamValues.VAL_NOT_DEF;
             xc4Params.Add(xc4P);
 
             // XF0209

@@ -103,14 +103,14 @@ namespace DALNOVAN.Config.Converter.V1 {
             minDigits = _wizardData.TimeValue.PreZero ? minDigits : 0;
             int dotPos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.TimeValue));
 
-            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.TimeValue.NumCellIndex, 1, 0, 0, dotPos, minDigits, nextEfield, "0x80000000"));
+            xc4ParamList.AddRange(XC4UserParamBuilderV1.DFieldSettings(_wizardData.TimeValue.NumCellIndex, 1, 0, 0, dotPos, minDigits, nextEfield, XC4UserParamValues.VAL_NOT_DEF));
 
             xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.NoDataTxt, _wizardData.TimeValue.NumCellIndex);
             xc4Param.Value = XC4UserParamValues.EncodeStringEx("");
             xc4ParamList.Add(xc4Param);
 
             xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.InvalidVal, _wizardData.TimeValue.NumCellIndex);
-            xc4Param.Value = "0x80000000";
+            xc4Param.Value = XC4UserParamValues.VAL_NOT_DEF;
             xc4ParamList.Add(xc4Param);
 
             XC4ParamConverter.XC4ParamListToSetCmdList(xc4ParamList.ToArray(), cmdList, XC4CpuCmdList.cmdSet);

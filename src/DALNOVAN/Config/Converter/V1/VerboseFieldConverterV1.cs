@@ -78,14 +78,14 @@ namespace DALNOVAN.Config.Converter.V1 {
 
                 // -1 is passed where date and time pass their efield index, and the cell shows the
                 // fixed no-data text set below.
-                List<XC4Parameter> xc4ParamList = XC4UserParamBuilderV1.DFieldSettings(verboseValue.NumCellIndex, 1, 0, 0, 0, 0, -1, "0x80000000");
+                List<XC4Parameter> xc4ParamList = XC4UserParamBuilderV1.DFieldSettings(verboseValue.NumCellIndex, 1, 0, 0, 0, 0, XC4UserParamValues.CHANNEL_UNDEF, XC4UserParamValues.VAL_NOT_DEF);
 
                 XC4Parameter xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.NoDataTxt, verboseValue.NumCellIndex);
                 xc4Param.Value = XC4UserParamValues.EncodeStringEx(verboseValue.Text);
                 xc4ParamList.Add(xc4Param);
 
                 xc4Param = _userParams.GetDFieldParam(XC4UserParamHandlerV1.DFieldParams.InvalidVal, verboseValue.NumCellIndex);
-                xc4Param.Value = "0x80000000";
+                xc4Param.Value = XC4UserParamValues.VAL_NOT_DEF;
                 xc4ParamList.Add(xc4Param);
 
                 // One set-command batch is appended per verbose value, in array order.

@@ -88,7 +88,7 @@ namespace DALNOVAN.Config.Converter.V2
             pre_zero = _wizardData.DateValue.PreZero ? pre_zero : 0;
             int dotPos = GeneralCalculator.XC4DotPos(DateTimeValue.DotMask(_wizardData.DateValue));
 
-            cmdParams.AddRange(XC4UserParamBuilderV2.DFieldSettings(_wizardData.DateValue.NumCellIndex, 1,0,0,dotPos,pre_zero, channel, "0x80000000"));
+            cmdParams.AddRange(XC4UserParamBuilderV2.DFieldSettings(_wizardData.DateValue.NumCellIndex, 1,0,0,dotPos,pre_zero, channel, XC4UserParamValues.VAL_NOT_DEF));
 
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.NoDataTxt,
                 _wizardData.DateValue.NumCellIndex);
@@ -96,7 +96,7 @@ namespace DALNOVAN.Config.Converter.V2
             cmdParams.Add(xcParam);
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal,
                 _wizardData.DateValue.NumCellIndex);
-            xcParam.Value = "0x80000000";
+            xcParam.Value = XC4UserParamValues.VAL_NOT_DEF;
             cmdParams.Add(xcParam);
 
             XC4ParamConverter.XC4ParamListToSetCmdList(cmdParams.ToArray(), ret, XC4CpuCmdList.cmdSet);

@@ -80,7 +80,7 @@ namespace DALNOVAN.Config.Converter.V2
             XC4UserParamBuilderV2.UserParams = _userParams;
             int cell = _wizardData.RelayDevice.NumCellIndex;
 
-            List<XC4Parameter> dParams = XC4UserParamBuilderV2.DFieldSettings(cell, 1, 0, 0, 0, 1, -1, "0x80000000");
+            List<XC4Parameter> dParams = XC4UserParamBuilderV2.DFieldSettings(cell, 1, 0, 0, 0, 1, XC4UserParamValues.CHANNEL_UNDEF, XC4UserParamValues.VAL_NOT_DEF);
             cmdParams.AddRange(dParams);
 
             XC4Parameter xc4par = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.NoDataTxt, cell);
@@ -91,7 +91,7 @@ namespace DALNOVAN.Config.Converter.V2
             cmdParams.Add(xc4par);
 
             xc4par = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, cell);
-            xc4par.Value = "0x80000000";
+            xc4par.Value = XC4UserParamValues.VAL_NOT_DEF;
             cmdParams.Add(xc4par);
 
             xc4par = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.IntensityMode, cell);

@@ -548,7 +548,7 @@ namespace DALNOVAN.Config.Converter.V2
             int dpPos = GeneralCalculator.XC4DotPos(value.Digits, value.DecimalDigits);
             // A dp position of 255 is passed through as-is. Otherwise, when the unit is on, the
             // value is shifted right by the unit digit count.
-            if (value.UnitEnabled && dpPos != 255)
+            if (value.UnitEnabled && dpPos != XC4UserParamValues.DOT_POSITION_NONE)
                 dpPos >>= unitDigits;
 
             // The scale is 10 raised to (DecimalDigits − ValidDecDigits). With 1 shown decimal and
@@ -558,7 +558,7 @@ namespace DALNOVAN.Config.Converter.V2
             GeneralCalculator.CalcScaling(scale, true, ref tempScale);
             int minDigits = value.DecimalDigits + 1;
 
-            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, tempScale.ScaleFactor, tempScale.ShiftNum, 0, dpPos, minDigits, _temperatureChannels[value.Index], "0x80000000");
+            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, tempScale.ScaleFactor, tempScale.ShiftNum, 0, dpPos, minDigits, _temperatureChannels[value.Index], XC4UserParamValues.VAL_NOT_DEF);
 
             XC4Parameter param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
             param.Value = XC4UserParamValues.EncodeStringEx("");
@@ -569,7 +569,7 @@ namespace DALNOVAN.Config.Converter.V2
             XC4Params.Add(param);
 
             param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, value.NumCellIndex);
-            param.Value = "0x80000000";
+            param.Value = XC4UserParamValues.VAL_NOT_DEF;
             XC4Params.Add(param);
 
             string unit = TempUnitEpilog(value);
@@ -603,7 +603,7 @@ namespace DALNOVAN.Config.Converter.V2
             int dpPos = 0;
             int minDigits = value.DecimalDigits + 1;
 
-            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, 0, 0, 0, dpPos, minDigits, _humidityChannels[value.Index], "0x80000000");
+            List<XC4Parameter> XC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex, 0, 0, 0, dpPos, minDigits, _humidityChannels[value.Index], XC4UserParamValues.VAL_NOT_DEF);
 
             XC4Parameter param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
             param.Value = XC4UserParamValues.EncodeStringEx("");
@@ -614,7 +614,7 @@ namespace DALNOVAN.Config.Converter.V2
             XC4Params.Add(param);
 
             param = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, value.NumCellIndex);
-            param.Value = "0x80000000";
+            param.Value = XC4UserParamValues.VAL_NOT_DEF;
             XC4Params.Add(param);
 
             string unit = HumidityUnitEpilog(value);

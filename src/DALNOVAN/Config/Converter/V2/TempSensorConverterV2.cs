@@ -418,7 +418,7 @@ namespace DALNOVAN.Config.Converter.V2
             int dotPos = GeneralCalculator.XC4DotPos(value.Digits, value.DecimalDigits);
             // 0xff means no decimal point. Otherwise the dot mask is shifted right by the unit's
             // digits, because the unit occupies the rightmost cells.
-            if (value.UnitEnabled && dotPos != 0xff)
+            if (value.UnitEnabled && dotPos != XC4UserParamValues.DOT_POSITION_NONE)
             {
                 dotPos = dotPos >> unitDigits;
             }
@@ -432,7 +432,7 @@ namespace DALNOVAN.Config.Converter.V2
             GeneralCalculator.CalcScaling(multiplikator, true, ref scaleParam);
 
             List<XC4Parameter> listXC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex,
-                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, minDigits, _channelTemperature, "0x80000000");
+                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, minDigits, _channelTemperature, XC4UserParamValues.VAL_NOT_DEF);
 
             XC4Parameter xcParam;
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
@@ -444,7 +444,7 @@ namespace DALNOVAN.Config.Converter.V2
             listXC4Params.Add(xcParam);
 
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, value.NumCellIndex);
-            xcParam.Value = "0x80000000";
+            xcParam.Value = XC4UserParamValues.VAL_NOT_DEF;
             listXC4Params.Add(xcParam);
 
             string epilog = TempUnitEpilog(value);
@@ -472,7 +472,7 @@ namespace DALNOVAN.Config.Converter.V2
             List<string> ret = new List<string>();
 
             int dotPos = GeneralCalculator.XC4DotPos(value.Digits, value.DecimalDigits);
-            if (value.UnitEnabled && dotPos != 0xff)
+            if (value.UnitEnabled && dotPos != XC4UserParamValues.DOT_POSITION_NONE)
             {
                 dotPos = dotPos >> unitDigits;
             }
@@ -484,7 +484,7 @@ namespace DALNOVAN.Config.Converter.V2
             GeneralCalculator.CalcScaling(multiplikator, true, ref scaleParam);
 
             List<XC4Parameter> listXC4Params = XC4UserParamBuilderV2.DFieldSettings(value.NumCellIndex,
-                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, minDigits, _channelHumidity, "0x80000000");
+                scaleParam.ScaleFactor, scaleParam.ShiftNum, 0, dotPos, minDigits, _channelHumidity, XC4UserParamValues.VAL_NOT_DEF);
 
             XC4Parameter xcParam;
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.Comment, value.NumCellIndex);
@@ -496,7 +496,7 @@ namespace DALNOVAN.Config.Converter.V2
             listXC4Params.Add(xcParam);
 
             xcParam = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, value.NumCellIndex);
-            xcParam.Value = "0x80000000";
+            xcParam.Value = XC4UserParamValues.VAL_NOT_DEF;
             listXC4Params.Add(xcParam);
 
             string epilog = HumidityUnitEpilog(value);

@@ -140,7 +140,7 @@ namespace DALNOVAN.Config.Converter.V2
                         dotPos,
                         mask,
                         timeEfIdx,
-                        "0x80000000"));
+                        XC4UserParamValues.VAL_NOT_DEF));
            
             // XF0207
             xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.NoDataTxt, _wizardData.TimeValue.NumCellIndex);
@@ -150,7 +150,7 @@ namespace DALNOVAN.Config.Converter.V2
 
             // XF0204
             xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, _wizardData.TimeValue.NumCellIndex);
-            xc4P.Value = "0x80000000";
+            xc4P.Value = XC4UserParamValues.VAL_NOT_DEF;
             params2.Add(xc4P);
 
             // create set commands

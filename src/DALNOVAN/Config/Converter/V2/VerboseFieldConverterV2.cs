@@ -78,8 +78,8 @@ namespace DALNOVAN.Config.Converter.V2
                                                                         0,              // ByteOffset
                                                                         0,              // dot pos
                                                                         0,              // dot mask
-                                                                        -1,             // channel
-                                                                        "0x80000000");
+                                                                        XC4UserParamValues.CHANNEL_UNDEF,             // channel
+                                                                        XC4UserParamValues.VAL_NOT_DEF);
 
                 // XF0207
                 XC4Parameter xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.NoDataTxt, val.NumCellIndex);
@@ -90,7 +90,7 @@ namespace DALNOVAN.Config.Converter.V2
 
                 // XF0204
                 xc4P = _userParams.GetDFieldParam(XC4UserParamHandlerV2.DFieldParams.InvalidVal, val.NumCellIndex);
-                xc4P.Value = "0x80000000";
+                xc4P.Value = XC4UserParamValues.VAL_NOT_DEF;
                 params2.Add(xc4P);
 
                 // create set commands
