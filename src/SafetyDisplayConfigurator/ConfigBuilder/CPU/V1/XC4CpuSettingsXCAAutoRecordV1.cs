@@ -79,8 +79,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
                 1,                       //S0-Mode (external) 
                 XCACpuParamsDef.S0_SHIFT,  //shift 
                 XCACpuParamsDef.ENERGY_MULT, //all S0 meter power are given in W
-                6,                        //Power Var of first meter
-                0,                        //Time Var
+                XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, //count event
+                XC4UserParamHandlerV1.EVENT_NONE, //reset event
                 XCACpuParamsDef.S0_SCF,         //SCF 
                 false).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
 
@@ -94,8 +94,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
                 1,                        //S0-Mode (external) 
                 XCACpuParamsDef.S0_SHIFT, //shift
                 XCACpuParamsDef.ENERGY_MULT,         //all S0 meter power are given in W
-                6,                        //Power Var of first meter
-                0,                        //Time Var
+                XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, //count event
+                XC4UserParamHandlerV1.EVENT_NONE, //reset event
                 XCACpuParamsDef.S0_SCF,        //SCF 
                 false).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
 

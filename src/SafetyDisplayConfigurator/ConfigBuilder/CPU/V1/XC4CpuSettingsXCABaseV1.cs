@@ -142,7 +142,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
                   false,                                 //enable ethernet transfer
                   -1,                                    //port selector EOD 
                   -1,                                    //port selector XCA              
-                  6).ToArray(),                          //scan rate
+                  XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH).ToArray(), //reset event
                   cmdList, XC4CpuCmdList.cmdSet);
 
             // disable simulator

@@ -75,8 +75,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
                 1,                           //S0-Mode (external) 
                 XCACpuParamsDef.S0_SHIFT,          //shift 
                 XCACpuParamsDef.ENERGY_MULT, //all S0 meter power is given in W
-                6,                            //input channel power 
-                1,                            //Time Var 
+                XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, //count event
+                XC4UserParamHandlerV1.EVENT_S0_CHANNEL_0, //reset event
                 XCACpuParamsDef.S0_SCF,              //value scale factor  
                 false).ToArray(), cmdList, XC4CpuCmdList.cmdSet);
 
@@ -89,8 +89,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
                 1,                            //S0-Mode
                 XCACpuParamsDef.S0_SHIFT,     //shift
                 1000,                         //subst = 1000    
-                1,                            //powervar
-                2,                            //Time Var  
+                XC4UserParamHandlerV1.EVENT_S0_CHANNEL_0, //count event
+                XC4UserParamHandlerV1.EVENT_S0_CHANNEL_1, //reset event
                 1,                             //value scale factor  
                 false).ToArray(), cmdList, XC4CpuCmdList.cmdSet);        // simulator must be set to inactive
 

@@ -57,8 +57,8 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
             // and eighth; both use 1000 in the seventh argument.
             List<String> set = new List<string>();
 
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(0, true, -1, 0, 1, 0, 1000, 6, 1, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
-            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(1, true, -1, 1, 1, 0, 1000, 2, 1, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(0, true, -1, 0, 1, 0, 1000, XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, XC4UserParamHandlerV1.EVENT_S0_CHANNEL_0, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
+            XC4ParamConverter.XC4ParamListToSetCmdList(XC4UserParamBuilderV1.S0ParamSettings(1, true, -1, 1, 1, 0, 1000, XC4UserParamHandlerV1.EVENT_S0_CHANNEL_1, XC4UserParamHandlerV1.EVENT_S0_CHANNEL_0, 1, false).ToArray(), set, XC4CpuCmdList.cmdSet);
 
             _cmdList.AddRange(ComSourceItemBuilder.ItemList(set));
 

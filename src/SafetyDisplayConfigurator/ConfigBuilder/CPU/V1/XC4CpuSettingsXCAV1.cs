@@ -46,7 +46,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 			XC4ParamConverter.XC4ParamListToSetCmdList(
 				XC4UserParamBuilderV1.S0ParamSettings(
 					XCACpuParamsDef.CounterIndex(1), true, -1,
-					1, 1, 0, 1000, 6, 1, mode, false).ToArray(),
+					1, 1, 0, 1000, XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, XC4UserParamHandlerV1.EVENT_S0_CHANNEL_0, mode, false).ToArray(),
 				cmdList, XC4CpuCmdList.cmdSet);
 
 			// Counter 2 and counter 0 cannot both be set up; a display needing channel 2 and
@@ -55,7 +55,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 				XC4ParamConverter.XC4ParamListToSetCmdList(
 					XC4UserParamBuilderV1.S0ParamSettings(
 						XCACpuParamsDef.CounterIndex(2), true, -1,
-						2, 1, 0, 1000, 6, 2, mode, false).ToArray(),
+						2, 1, 0, 1000, XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, XC4UserParamHandlerV1.EVENT_S0_CHANNEL_1, mode, false).ToArray(),
 					cmdList, XC4CpuCmdList.cmdSet);
 				if(HasDispSourceChannel(0)) {
 					throw new InvalidOperationException("Not enough S0 resources!");
@@ -64,7 +64,7 @@ namespace SafetyDisplayConfigurator.ConfigBuilder.CPU.V1
 				XC4ParamConverter.XC4ParamListToSetCmdList(
 					XC4UserParamBuilderV1.S0ParamSettings(
 						XCACpuParamsDef.CounterIndex(0), true, -1,
-						0, 1, 0, 1000, 6, 0, mode, false).ToArray(),
+						0, 1, 0, 1000, XC4UserParamHandlerV1.EVENT_DAY_OF_MONTH, XC4UserParamHandlerV1.EVENT_NONE, mode, false).ToArray(),
 					cmdList, XC4CpuCmdList.cmdSet);
 			}
 			_cmdList.AddRange(ComSourceItemBuilder.ItemList(cmdList));
