@@ -88,7 +88,7 @@ namespace SolarDisplayConfigurator
         public override void UpdateWizardData()
         {
             // We have enough slots for 8 devices only
-            int maxDevices = _wizardData.RelayDevice.MaxDevices > 8 ? 8 : _wizardData.RelayDevice.MaxDevices;
+            int maxDevices = _wizardData.RelayDevice.MaxDevices > MAX_FIELDS ? MAX_FIELDS : _wizardData.RelayDevice.MaxDevices;
 
             for (int cnt = 0; cnt < maxDevices; cnt++)
             {
@@ -183,7 +183,7 @@ namespace SolarDisplayConfigurator
         private void UpdateCtrls(RelayDevice relayDev)
         {
             // We have enough slots for 8 devices only
-          int maxDevices = relayDev.MaxDevices > 8 ? 8 : relayDev.MaxDevices;
+          int maxDevices = relayDev.MaxDevices > MAX_FIELDS ? MAX_FIELDS : relayDev.MaxDevices;
 
             // Slots at or above MaxDevices are left untouched, so their visibility, image and text
             // stay as the designer or an earlier showing left them.
@@ -320,7 +320,7 @@ namespace SolarDisplayConfigurator
 
             // This loop covers all eight labels, hidden ones included, so a hidden slot's text can
             // still set the common width.
-            for (int cnt = 0; cnt < 8; cnt++)
+            for (int cnt = 0; cnt < MAX_FIELDS; cnt++)
             {
                 Label labelField = GetFieldLabel(cnt);
                 // The widest label is measured while AutoSize is still on, which SetFieldText sets
@@ -329,7 +329,7 @@ namespace SolarDisplayConfigurator
             }
 
             // Set normalized size.
-            for (int cnt = 0; cnt < 8; cnt++)
+            for (int cnt = 0; cnt < MAX_FIELDS; cnt++)
             {
                 Label labelField = GetFieldLabel(cnt);
 
@@ -346,8 +346,7 @@ namespace SolarDisplayConfigurator
         #region Variables
         
         /// <summary>
-        /// Size of _fieldOn; the clamp to 8 and the label loops use the literal value, not this
-        /// constant.
+        /// Size of _fieldOn, the clamp of the device count and the label loops.
         /// </summary>
         private const int MAX_FIELDS = 8;
 
