@@ -149,9 +149,6 @@ namespace DALNOVAN.Calc
             _shiftNum = workShift[optimumListIndex];
             return true;
           }
-          else
-            continue;
-          
         }
       }
 

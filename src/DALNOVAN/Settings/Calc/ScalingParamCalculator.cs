@@ -169,7 +169,6 @@ namespace DALNOVAN.Settings.Calc
                         _shiftNum = shiftNums[index];
                         return true;
                     }
-                    continue;
                 }
             }
 
