@@ -372,14 +372,8 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                 // On timeout the error is reported with the command text and the sequence moves
                 // on; a reply that arrives in time instead drives the next step from the read
                 // thread.
-                if (!_rxDataEvent.WaitOne(RxContinueTout))
+                if (!_rxDataEvent.WaitOne(RxContinueTout) && ClaimRxTimeout())
                 {
-                    lock (_lockRxStep)
-                    {
-                        if (_rxDataEvent.WaitOne(0))
-                            return;
-                        _lockRxEvent.Set();
-                    }
                     OnReportError(new ComChannelErrorEventArgs(ComError.RxTimeOut, _cmd));
                     ContinueTransmission();
                 }
@@ -392,6 +386,32 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                 OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
             }
 
+        }
+
+        /// <summary>
+        /// A timeout and a late reply take the same lock, so only one of them continues the
+        /// sequence: the timeout closes the reply window, a reply marks itself received.
+        /// </summary>
+        private bool ClaimRxTimeout()
+        {
+            lock (_lockRxStep)
+            {
+                if (_rxDataEvent.WaitOne(0))
+                    return false;
+                _lockRxEvent.Set();
+                return true;
+            }
+        }
+
+        private bool ClaimReply()
+        {
+            lock (_lockRxStep)
+            {
+                if (_lockRxEvent.WaitOne(0))
+                    return false;
+                _rxDataEvent.Set();
+                return true;
+            }
         }
         #endregion
 
@@ -434,13 +454,8 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                         // ContinueTransmission, which raises Eot with TransmissionAborted.
                         if (_abortTx)
                         {
-                            lock (_lockRxStep)
-                            {
-                                if (_lockRxEvent.WaitOne(0))
-                                    continue;
-                                _rxDataEvent.Set();
-                            }
-                            ContinueTransmission();
+                            if (ClaimReply())
+                                ContinueTransmission();
                             continue;
                         }
 
@@ -458,12 +473,8 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
                                 // timeout.
                                 if (eotPos > -1)
                                 {
-                                    lock (_lockRxStep)
-                                    {
-                                        if (_lockRxEvent.WaitOne(0))
-                                            continue;
-                                        _rxDataEvent.Set();
-                                    }
+                                    if (!ClaimReply())
+                                        continue;
                                     response = _respPacket.Response.Substring(0, eotPos);
                                     _comSource.ResponseHandler(response, _cmd);
 
@@ -482,13 +493,7 @@ namespace SolarDisplayConfigurator.DALNOVAN.IO
             {
                 _readThread = null;
             }
-            catch (IOException)
-            {
-                OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
-                _readThread = null;
-                Close();
-            }
-            catch (SocketException)
+            catch (Exception ex) when (ex is IOException || ex is SocketException)
             {
                 OnEot(new ComChannelEotResultEventArgs(ComEotResult.Failed));
                 _readThread = null;
