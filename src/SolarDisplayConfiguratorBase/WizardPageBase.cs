@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Linq;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
@@ -536,9 +537,9 @@ namespace SolarDisplayConfiguratorBase
                 components.Dispose();
             }
 
-            // The logo and about dialog are static and shared by all pages, so disposing any one
-            // page disposes them for the others too.
-            if (disposing)
+            // The logo and about dialog are static and shared by all pages, so only the last open
+            // page disposes them.
+            if (disposing && !Application.OpenForms.OfType<WizardPageBase>().Any(page => page != this))
             {
                 if (_aboutDlg != null)
                     _aboutDlg.Dispose();

@@ -44,6 +44,8 @@ namespace SolarDisplayConfigurator.Tests
             Assert.Equal(new[] { "strStepConfigMode", "strStepDisplayInterface" }.Select(Program.RmMessage.GetString),
                 TestSupport.AllControls(page).OfType<DOATransparentLabel>().Where(l => l.Visible).OrderBy(l => l.Top).Select(l => l.Caption));
 
+            // A page that goes while others are open leaves the shared logo and About dialog to them.
+            context.FindPage(typeof(WizPageInterface)).Dispose();
             string aboutTitle = null;
             var closeAbout = new Timer { Interval = 100 };
             closeAbout.Tick += (s, e) =>
@@ -70,6 +72,7 @@ namespace SolarDisplayConfigurator.Tests
             TestSupport.Button(page, "buttonCancel").PerformClick();
             Assert.True(TestSupport.PumpUntil(() => ended, 5000));
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is WizardPageBase);
+            Assert.True(WizardPageBase.AboutDialog.IsDisposed);
         }
 
         [Fact]

@@ -51,6 +51,8 @@ namespace DALNOVAN.IO
     private Timer _timerRxTimeout;
     private const int _rxTimeout = 1000;
     private bool _rxTimeoutRunning;
+    // Taken by the receive timeout and the serial callbacks, so only one of them moves the scan on.
+    private readonly object _scanSync = new object();
 
     public int ScanCount
     {
@@ -104,8 +106,8 @@ namespace DALNOVAN.IO
       _scComSource = new ScannerComSource(_CrLf, new string[] {""}, new List<ComSourceItem>(), this);
       _comPort.WriteTimeout = 2 * 1000; // 2 Sek.
       _comPort.RxContinueTout = 500; // 500 ms
-      _comPort.Eot += _comPort_Eot;
-      _comPort.Rx += _comPort_Rx;
+      _comPort.Eot += (sender, e) => { lock (_scanSync) _comPort_Eot(sender, e); };
+      _comPort.Rx += (sender, e) => { lock (_scanSync) _comPort_Rx(sender, e); };
       _timerRxTimeout = new Timer(RxTimeoutHandler);
 
       LogMsg = new List<string>(); 
@@ -236,7 +238,7 @@ namespace DALNOVAN.IO
         // ReSharper disable once UseNullPropagation
         if (_parent != null)
         {
-          _parent.ResponseReceived(response, cmd);
+          lock (_parent._scanSync) _parent.ResponseReceived(response, cmd);
         }
 
         return true;
@@ -544,13 +546,18 @@ namespace DALNOVAN.IO
 
     /// <summary>
     /// Runs on a timer thread, so ContinueScanEx and LogMsg are reached here from a different
-    /// thread than the serial callbacks.
+    /// thread than the serial callbacks: both take _scanSync, and a timeout that a response has
+    /// stopped in the meantime does nothing.
     /// </summary>
     private void RxTimeoutHandler(object state)
     {
-      LogMsg.Add("Rceive Timeout! Invalid Response, continue scan!");
-      StopRxTimeout();
-      ContinueScanEx();
+      lock (_scanSync)
+      {
+        if (!_rxTimeoutRunning) return;
+        LogMsg.Add("Rceive Timeout! Invalid Response, continue scan!");
+        StopRxTimeout();
+        ContinueScanEx();
+      }
     }
 
     private void TriggerRxTimeout()

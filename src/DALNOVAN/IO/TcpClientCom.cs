@@ -387,8 +387,9 @@ namespace DALNOVAN.IO
                 }
                 
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
             {
+                // A write that meets a channel closed meanwhile (Disconnect) fails the same way.
                 // Close is called before Failed is raised, so an Eot handler sees a channel that
                 // is already closed.
                 this.Close();

@@ -12,6 +12,6 @@ namespace DALNOVAN.Config.Builder
         public const int S0_COUNTER_RECORD = 0;
         public const int S0_COUNTER_NO_RESET = 1;
         public const int FIX_CALC_RECORD = 0;
-        public const int ARITHMETIC_CALC_RECORD = 0;
+        public const int ARITHMETIC_CALC_RECORD = 1;
     }
 }
