@@ -24,7 +24,7 @@ namespace SolarDisplayConfigurator.Tests
     public class StartAndReadTests : IDisposable
     {
         /// <summary>
-        /// A closed page disposes the shared logo and About dialog: later tests must not paint them.
+        /// The last page to close disposes the shared logo and About dialog: later tests must not paint them.
         /// </summary>
         public void Dispose()
         {
